@@ -1,0 +1,10 @@
+using UnityEngine;
+using BonsaiFramework;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Uses only SceneBase behaviour.
+/// </summary>
+public class SceneRaid : SceneBase 
+{    
+}
