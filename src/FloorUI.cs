@@ -369,7 +369,7 @@ public class FloorUI : MonoBehaviour {
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt subtract = 0 , damage = attack_data.damage;
 		float reduce_percent = 0f;
 		
-		if ( attack_data.from == AttackData.TEAM.HERO )
+		if ( attack_data.from == UnitData.KIND.HERO )
 		{
 			// Damage shrinks only when the target's defence is higher, by the fraction (target -
 			// attacker) / target. For example, defences 100 and 60 cut damage by 40%.

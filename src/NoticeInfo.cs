@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 public class NoticeInfo {
     public NoticePopup.TYPE type { get; set; }

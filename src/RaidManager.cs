@@ -1,5 +1,4 @@
 using UnityEngine;
-using RenmeBex;
 using System.Collections.Generic;
 
 /// <summary>

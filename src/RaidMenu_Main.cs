@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using RenmeBex;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -101,7 +100,7 @@ public class RaidMenu_Main : MenuBase {
         ObscuredInt weight = 0;
         ObscuredInt calc_value = attack_data.damage;
         float rate = 0;
-        if (attack_data.from == AttackData.FROM.HERO) {
+        if (attack_data.from == UnitData.KIND.HERO) {
             // Damage shrinks only when the target's defence exceeds the attacker's. For example,
             // defences 100 against 40 give rate 0.6, so 50 damage becomes 20.
             weight = (int)(monster_team.defence - hero_team.defence);

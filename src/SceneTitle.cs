@@ -75,7 +75,7 @@ public class SceneTitle : SceneBase
         EventManager.Broadcast(LoadingUI.EVENT.SHOW);
         // Google servers, and any non-mobile build, log in to PlayFab directly; other setups go
         // through the platform login first.
-        if(PlayFabBase.Instance.server == PlayFabBase.SERVER_KIND.GOOGLE || !Defines.IsMobile)
+        if(PlayFabBase.Instance.server == PlayFabBase.SERVER.GOOGLE || !Defines.IsMobile)
         {
             EventManager.AddListener(PlayFabBase.RESPONSE_EVENT.Login, ResponsePlayfabLogin);
             PlayFabBase.Instance.Login();
