@@ -90,7 +90,7 @@ public class PopupGemShop : PopupBase
 		for (int i=0; i<CSVData.ShopCashList.Count; i++)
 		{
 			// Only Google store entries are listed, on every platform.
-			if (CSVData.ShopCashList [i].GetStore() != ShopCashTable.STORE_TYPE.Google)
+			if (CSVData.ShopCashList [i].GetStoreType() != ShopCashTable.STORE_TYPE.Google)
 				continue;
 			
 			GameObject obj = pool.GetObject (true);

@@ -57,7 +57,7 @@ public static class Player
         {
             case "click":
                 GameObject button = FindActive(parts.Length > 1 ? parts[1] : "", go => go.GetComponent<UIEventListener>() != null && go.GetComponent<UIEventListener>().onClick != null);
-                if (button != null) button.GetComponent<UIEventListener>().onClick(button);
+                if (button != null) button.SendMessage("OnClick");
                 break;
             case "type":
                 GameObject field = FindActive(parts.Length > 1 ? parts[1] : "", go => go.GetComponent<UIInput>() != null);

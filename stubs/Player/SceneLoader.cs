@@ -32,6 +32,9 @@ public static class SceneLoader
         { "Kiwi_Scene.startScene", "SceneTitle" },
         { "Kiwi_Common.client_version", "100" },
         { "Kiwi_Common.bundleIdentifier", Settings.BundleIdentifier },
+        { "LobbyMenu_Ranking.tg_top_floor.group", "1" },
+        { "LobbyMenu_Ranking.tg_top_boss.group", "1" },
+        { "LobbyMenu_Ranking.tg_top_boss_damage.group", "1" },
     };
 
     /// <summary>How many slots each list of slots holds: "Class.field" -> count.</summary>
@@ -41,6 +44,13 @@ public static class SceneLoader
         { "PopupEvolutionHero.stars", 5 },
         { "LobbyMenu_Raid.slots", 10 },
         { "RaidTeamUI.slots", 10 },
+        { "FloorUI.equipment_list", 4 },
+        { "RaidMenu_Main.equipment_list", 4 },
+        { "LobbyMenu_Equipments.slots", 4 },
+        { "LobbyMenu_Tower.slots", 4 },
+        { "PopupSelectHero.btn_hero", 4 },
+        { "PopupSelectHero.unit_hero", 4 },
+        { "PopupSummon.units", 10 },
     };
 
     /// <summary>The component on the item of each pool and list view: "Class.field" -> component.</summary>
@@ -53,6 +63,8 @@ public static class SceneLoader
         { "LobbyMenu_Hero.m_ListView", "UnitInventoryItem" },
         { "LobbyMenu_Equipments.m_ListView", "EquipItem" },
         { "LobbyMenu_Card.m_ListView", "SecretCardItem" },
+        { "PopupTeamFormation.pool", "UnitTeamformationItem" },
+        { "PopupMission.pool", "MissionItem" },
     };
 
     static Dictionary<string, Type> types;
@@ -148,6 +160,12 @@ public static class SceneLoader
             itemField.SetValue(made, template);
         }
         Fill(made, depth + 1);
+        foreach (KeyValuePair<string, string> v in values)
+        {
+            string[] k = v.Key.Split('.');
+            if (k.Length == 3 && k[0] == owner.GetType().Name && k[1] == f.Name)
+                type.GetField(k[2]).SetValue(made, Parse(v.Value, type.GetField(k[2]).FieldType));
+        }
         return made;
     }
 

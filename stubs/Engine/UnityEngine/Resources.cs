@@ -69,6 +69,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, string> values;
+        static string loadedFrom;
 
         static string FilePath
         {
@@ -83,10 +84,11 @@ namespace UnityEngine
         {
             get
             {
-                if (values == null)
+                if (values == null || loadedFrom != FilePath)
                     values = File.Exists(FilePath)
                         ? System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
                         : new Dictionary<string, string>();
+                loadedFrom = FilePath;
                 return values;
             }
         }

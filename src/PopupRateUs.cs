@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Asks once for a store review; rating opens the market.
+/// </summary>
+public class PopupRateUs : PopupBase
+{
+	public GameObject btn_close;
+	public GameObject btn_rate;
+
+	void Start ()
+	{
+		UIEventListener.Get (btn_close).onClick = ClickClose;
+		UIEventListener.Get (btn_rate).onClick = ClickRate;
+	}
+
+	void ClickClose (GameObject go)
+	{
+		KiwiDefines.PlaySFX (KiwiDefines.SFX_NAME.PopupClose);
+		ClosePopup ();
+	}
+
+	void ClickRate (GameObject go)
+	{
+		KiwiDefines.PlaySFX (KiwiDefines.SFX_NAME.Button);
+		// LobbyMenu_Main already sets is_review before opening; rating from here sets it too.
+		UserData.Instance.is_review = true;
+		UserData.Instance.Save ("RateUs", true);
+
+		Kiwi_Common.Instance.OpenMarket ();
+		ClosePopup ();
+	}
+}

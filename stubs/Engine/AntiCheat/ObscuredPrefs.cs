@@ -1,0 +1,33 @@
+// Stands in for Anti-Cheat Toolkit's CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs: stores through UnityEngine.PlayerPrefs unchanged.
+using UnityEngine;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+	public static class ObscuredPrefs
+	{
+		public static bool HasKey(string key)
+		{
+			return PlayerPrefs.HasKey(key);
+		}
+
+		public static string GetString(string key)
+		{
+			return PlayerPrefs.GetString(key);
+		}
+
+		public static void SetString(string key, string value)
+		{
+			PlayerPrefs.SetString(key, value);
+		}
+
+		public static int GetInt(string key)
+		{
+			return PlayerPrefs.GetInt(key);
+		}
+
+		public static void SetInt(string key, int value)
+		{
+			PlayerPrefs.SetInt(key, value);
+		}
+	}
+}

@@ -1,0 +1,126 @@
+// Stands in for Stan's Assets Ultimate Mobile's UM_GameServiceManager (with UM_ConnectionState, UM_Result and
+// UM_PlayerTemplate): connects a local player at once and keeps achievement progress (0..100) in PlayerPrefs.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+using UnityEngine;
+
+public enum UM_ConnectionState
+{
+	UNDEFINED,
+	CONNECTING,
+	CONNECTED,
+	DISCONNECTED,
+}
+
+public class UM_Result
+{
+	bool mIsSucceeded;
+
+	public UM_Result(bool isSucceeded)
+	{
+		mIsSucceeded = isSucceeded;
+	}
+
+	public bool IsSucceeded { get { return mIsSucceeded; } }
+	public bool IsFailed { get { return !mIsSucceeded; } }
+}
+
+public class UM_PlayerTemplate
+{
+	string mId;
+	string mName;
+
+	public UM_PlayerTemplate(string id, string name)
+	{
+		mId = id;
+		mName = name;
+	}
+
+	public string PlayerId { get { return mId; } }
+	public string Name { get { return mName; } }
+}
+
+public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceManager>
+{
+	/// <summary>
+	/// PlayerPrefs key of the achievement store: JSON of id -> progress.
+	/// </summary>
+	public const string ACHIEVEMENTS_KEY = "UM_Achievements";
+
+	public static Action<UM_Result> ActionAchievementsInfoLoaded;
+	public static Action OnPlayerConnected;
+	public static Action OnPlayerDisconnected;
+
+	UM_ConnectionState mState = UM_ConnectionState.UNDEFINED;
+	UM_PlayerTemplate mPlayer;
+
+	public UM_ConnectionState ConnectionSate { get { return mState; } }
+
+	public UM_PlayerTemplate Player { get { return mPlayer; } }
+
+	/// <summary>
+	/// Connects as the local player and raises OnPlayerConnected; an existing connection is kept as it is.
+	/// </summary>
+	public void Connect()
+	{
+		if (mState == UM_ConnectionState.CONNECTED)
+			return;
+		mState = UM_ConnectionState.CONNECTED;
+		mPlayer = new UM_PlayerTemplate("local", "Player");
+		if (OnPlayerConnected != null)
+			OnPlayerConnected();
+	}
+
+	public float GetAchievementProgress(string id)
+	{
+		float progress;
+		if (LoadAchievements().TryGetValue(id, out progress))
+			return progress;
+		return 0f;
+	}
+
+	public void UnlockAchievement(string id)
+	{
+		Dictionary<string, float> achievements = LoadAchievements();
+		achievements[id] = 100f;
+		SaveAchievements(achievements);
+	}
+
+	public void LoadAchievementsInfo()
+	{
+		if (ActionAchievementsInfoLoaded != null)
+			ActionAchievementsInfoLoaded(new UM_Result(true));
+	}
+
+	/// <summary>
+	/// There is no achievement screen: the achievements are printed, one "id: progress%" a line.
+	/// </summary>
+	public void ShowAchievementsUI()
+	{
+		Console.WriteLine("Achievements:");
+		foreach (KeyValuePair<string, float> pair in LoadAchievements())
+			Console.WriteLine("{0}: {1}%", pair.Key, pair.Value);
+	}
+
+	public void ResetAchievements()
+	{
+		PlayerPrefs.DeleteKey(ACHIEVEMENTS_KEY);
+	}
+
+	/// <summary>
+	/// The stored achievements, id -> progress (read from PlayerPrefs each time, so they follow the save).
+	/// </summary>
+	public Dictionary<string, float> LoadAchievements()
+	{
+		string json = PlayerPrefs.GetString(ACHIEVEMENTS_KEY);
+		if (string.IsNullOrEmpty(json))
+			return new Dictionary<string, float>();
+		return JsonSerializer.Deserialize<Dictionary<string, float>>(json);
+	}
+
+	void SaveAchievements(Dictionary<string, float> achievements)
+	{
+		PlayerPrefs.SetString(ACHIEVEMENTS_KEY, JsonSerializer.Serialize(achievements));
+	}
+}

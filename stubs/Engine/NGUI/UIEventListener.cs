@@ -1,0 +1,26 @@
+// Stands in for NGUI's UIEventListener: holds the click handler that the start calls for an object.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+
+	public VoidDelegate onClick;
+
+	void OnClick()
+	{
+		if (onClick != null)
+			onClick(gameObject);
+	}
+
+	/// <summary>
+	/// The object's listener, added on first use.
+	/// </summary>
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null)
+			listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+}

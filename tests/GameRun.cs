@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>Runs the start (the game's own process) on a save folder with typed commands and returns what it printed.</summary>
+public static class GameRun
+{
+    public static string NewSave()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    public static string Play(string save, params string[] commands)
+    {
+        string game = typeof(Player).Assembly.Location;
+        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + game + "\"")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+        };
+        info.Environment["GAME_SAVE_DIR"] = save;
+        info.Environment["GAME_SEED"] = "7";
+        using (Process p = Process.Start(info))
+        {
+            System.Threading.Tasks.Task<string> err = p.StandardError.ReadToEndAsync();
+            foreach (string c in commands) p.StandardInput.WriteLine(c);
+            p.StandardInput.Close();
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            LastErrors = err.Result;
+            return output;
+        }
+    }
+
+    public static string LastErrors = "";
+
+    /// <summary>Writes a save as the game keeps it: the user data JSON in the player prefs under the save key.</summary>
+    public static void WriteSave(string save, UserData data)
+    {
+        Dictionary<string, string> prefs = new Dictionary<string, string>();
+        prefs[KiwiDefines.SaveKey] = JsonFx.Json.JsonWriter.Serialize(data);
+        File.WriteAllText(Path.Combine(save, "playerprefs.json"), System.Text.Json.JsonSerializer.Serialize(prefs));
+    }
+}
