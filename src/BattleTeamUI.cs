@@ -20,6 +20,7 @@ public class BattleTeamUI : MonoBehaviour
 	public GameObject eff_depth;
 
 	UnitData.KIND team_kind = UnitData.KIND.HERO;
+	int unit_count;
 
 	/// <summary>
 	/// Both start at 1 so hp_percent never divides by zero before a team is set.
@@ -81,6 +82,7 @@ public class BattleTeamUI : MonoBehaviour
 	void SetUnitSlots( List<UnitData> datas )
 	{
 		int max = Mathf.Min( datas.Count , units.Length );
+		unit_count = datas.Count;
 
 		// SetPos hides the slots past max, and shows again slots a dead team had hidden.
 		for ( int i = 0 ; i < units.Length ; i++ )
@@ -197,6 +199,7 @@ public class BattleTeamUI : MonoBehaviour
 		// A beaten monster side vanishes in a flash; the heroes stay on screen for a rebirth.
 		if ( team_kind != UnitData.KIND.HERO )
 		{
+			GameConfig.monster += unit_count;
 			EffectManager.Instance.Play( EffectManager.NAME.SkillAttack , transform.position , eff_depth , RenderQueueModifier.renderType.front );
 
 			for ( int i = 0 ; i < units.Length ; i++ )

@@ -17,7 +17,7 @@ public class LobbyMenu_Tower : MenuBase
     public GameObject btn_enter;
     public GameObject btn_team_reset;
     public GameObject btn_auto;
-    public GameObject go_auto_on;
+    public UIToggle tg_auto;
     public UILabel lb_auto_cost;
 
     public UILabel lb_best_floor;
@@ -87,7 +87,7 @@ public class LobbyMenu_Tower : MenuBase
     {
         lb_best_floor.text = string.Format("{0}F", (int)UserData.Instance.best_floor);
 
-        go_auto_on.SetActive(LobbyConfig.is_auto_enter);
+        tg_auto.value = LobbyConfig.is_auto_enter;
         lb_auto_cost.text = string.Format("x{0}", (int)LobbyConfig.auto_cost_gem);
     }
 

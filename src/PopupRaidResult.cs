@@ -55,6 +55,7 @@ public class PopupRaidResult : PopupBase
 		lb_hp.text = string.Format ("{0} / {1}", Defines.ReplacePrice ((long)UserData.Instance.raid_hp), Defines.ReplacePrice ((long)boss_data.hp));
 
 		go_kill.SetActive (is_kill);
+		lb_reward_gold.text = string.Empty;
 		reward_equip = null;
 
 		if (is_kill)
@@ -109,13 +110,12 @@ public class PopupRaidResult : PopupBase
 	}
 
 	/// <summary>
-	/// Picks a random equipment row of the grade, adds it to the inventory and returns its stats;
-	/// null when the table holds no equipment of that grade.
+	/// Picks a random equipment row of the grade (the table's Grade uses the raid grade numbers),
+	/// adds it to the inventory and returns its stats; null when no row has that grade.
 	/// </summary>
 	EquipData MakeEquip (int grade)
 	{
-		string grade_name = IntToGrade (grade);
-		List<EquipmentsTable> list = CSVData.EquipmentsList.FindAll (a => EquipCenter.GetStats (new Equip (a.Index)).grade_kind.ToString () == grade_name);
+		List<EquipmentsTable> list = CSVData.EquipmentsList.FindAll (a => a.Grade == grade);
 		if (list.Count == 0)
 			return null;
 
@@ -124,28 +124,5 @@ public class PopupRaidResult : PopupBase
 		UserData.Instance.equip_inventory.Add (equip);
 
 		return EquipCenter.GetStats (equip);
-	}
-
-	/// <summary>
-	/// The raid table's grade numbers, as LobbyMenu_Raid shows them: 1..5 are C, B, A, S, SS.
-	/// </summary>
-	string IntToGrade (int i)
-	{
-		if (i == 1)
-			return "C";
-
-		if (i == 2)
-			return "B";
-
-		if (i == 3)
-			return "A";
-
-		if (i == 4)
-			return "S";
-
-		if (i == 5)
-			return "SS";
-
-		return "C";
 	}
 }

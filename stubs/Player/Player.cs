@@ -151,6 +151,7 @@ public static class Player
         if (toggle != null) parts.Add("[toggle " + (toggle.value ? "on" : "off") + "]");
         UIEventListener listener = go.GetComponent<UIEventListener>();
         if (listener != null && listener.onClick != null) parts.Add("[button]");
+        if (go.transform.childCount == 0 && go.GetComponents<Component>().Length == 1) parts.Add("[shown]");
         return parts.Count == 0 ? null : string.Join(" ", parts);
     }
 }

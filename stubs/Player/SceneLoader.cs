@@ -35,6 +35,9 @@ public static class SceneLoader
         { "LobbyMenu_Ranking.tg_top_floor.group", "1" },
         { "LobbyMenu_Ranking.tg_top_boss.group", "1" },
         { "LobbyMenu_Ranking.tg_top_boss_damage.group", "1" },
+        { "LobbyMenu_Ranking.rank_top_floor.leader_board", "TopFloor" },
+        { "LobbyMenu_Ranking.rank_top_boss.leader_board", "TopBoss" },
+        { "LobbyMenu_Ranking.rank_top_boss_damage.leader_board", "TopBossDamage" },
     };
 
     /// <summary>How many slots each list of slots holds: "Class.field" -> count.</summary>
@@ -44,6 +47,9 @@ public static class SceneLoader
         { "PopupEvolutionHero.stars", 5 },
         { "LobbyMenu_Raid.slots", 10 },
         { "RaidTeamUI.slots", 10 },
+        { "RaidMenu_Main.monster_team.slots", 1 },
+        { "BattleTeamUI.units", 4 },
+        { "PopupBless.items", 4 },
         { "FloorUI.equipment_list", 4 },
         { "RaidMenu_Main.equipment_list", 4 },
         { "LobbyMenu_Equipments.slots", 4 },
@@ -65,6 +71,9 @@ public static class SceneLoader
         { "LobbyMenu_Card.m_ListView", "SecretCardItem" },
         { "PopupTeamFormation.pool", "UnitTeamformationItem" },
         { "PopupMission.pool", "MissionItem" },
+        { "PopupLevelUpHero.pool_levelup", "Animation" },
+        { "BattleTeamUI.pool_damage", "DamageItem" },
+        { "RankingBase.pool", "RankingItem" },
     };
 
     static Dictionary<string, Type> types;
@@ -105,16 +114,17 @@ public static class SceneLoader
                 placed.Add(c);
             }
         }
-        foreach (Component c in created) Fill(c, 0);
+        foreach (Component c in created) Fill(c, 0, null);
         EngineLoop.EndBuild();
     }
 
-    static void Fill(Component c, int depth)
+    /// <summary>owner is "Class.field" of the field the component was made for; its own entries ("Class.field.sub") come first.</summary>
+    static void Fill(Component c, int depth, string owner)
     {
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
         {
             if (f.IsDefined(typeof(HideInInspector)) || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) continue;
-            string key = KeyOf(c.GetType(), f, values.ContainsKey);
+            string key = KeyOf(c.GetType(), f, values.ContainsKey, owner);
             if (key != null) { f.SetValue(c, Parse(values[key], f.FieldType)); continue; }
             object current = f.GetValue(c);
             Type ft = f.FieldType;
@@ -125,16 +135,16 @@ public static class SceneLoader
                 f.SetValue(c, child);
             }
             else if (typeof(Component).IsAssignableFrom(ft) && current == null && depth < 6)
-                f.SetValue(c, Make(c, f, ft, f.Name, depth));
+                f.SetValue(c, Make(c, f, ft, f.Name, depth, owner));
             else if (Element(ft) != null && (current == null || ((IList)current).Count == 0))
             {
-                string sizeKey = KeyOf(c.GetType(), f, sizes.ContainsKey);
+                string sizeKey = KeyOf(c.GetType(), f, sizes.ContainsKey, owner);
                 int n = sizeKey == null ? 0 : sizes[sizeKey];
                 IList list = ft.IsArray ? (IList)Array.CreateInstance(Element(ft), n) : (IList)Activator.CreateInstance(ft);
                 for (int i = 0; i < n; i++)
                 {
                     string name = f.Name + "_" + i;
-                    object item = Element(ft) == typeof(GameObject) ? (object)Child(c.gameObject, name) : Make(c, f, Element(ft), name, depth);
+                    object item = Element(ft) == typeof(GameObject) ? (object)Child(c.gameObject, name) : Make(c, f, Element(ft), name, depth, owner);
                     if (ft.IsArray) list[i] = item; else list.Add(item);
                 }
                 f.SetValue(c, list);
@@ -142,30 +152,25 @@ public static class SceneLoader
         }
     }
 
-    static Component Make(Component owner, FieldInfo f, Type type, string name, int depth)
+    static Component Make(Component owner, FieldInfo f, Type type, string name, int depth, string ownerKey)
     {
         foreach (Component existing in placed)
             if (existing.GetType() == type) return existing;
         if (type.IsAbstract) return null;
         GameObject child = Child(owner.gameObject, name);
         Component made = type == typeof(Transform) ? child.transform : child.AddComponent(type);
-        string itemKey = KeyOf(owner.GetType(), f, items.ContainsKey);
+        string itemKey = KeyOf(owner.GetType(), f, items.ContainsKey, ownerKey);
+        string path = KeyOf(owner.GetType(), f, k => true, null);
         FieldInfo itemField = type.GetField("item");
         if (itemKey != null && itemField != null)
         {
             GameObject template = Child(child, "item");
             template.SetActive(false);
             Component row = template.AddComponent(FindType(items[itemKey]));
-            Fill(row, depth + 1);
+            Fill(row, depth + 1, null);
             itemField.SetValue(made, template);
         }
-        Fill(made, depth + 1);
-        foreach (KeyValuePair<string, string> v in values)
-        {
-            string[] k = v.Key.Split('.');
-            if (k.Length == 3 && k[0] == owner.GetType().Name && k[1] == f.Name)
-                type.GetField(k[2]).SetValue(made, Parse(v.Value, type.GetField(k[2]).FieldType));
-        }
+        Fill(made, depth + 1, path);
         return made;
     }
 
@@ -180,7 +185,7 @@ public static class SceneLoader
             Type t = FindType(className) ?? typeof(PopupBase);
             GameObject go = Child(parent, entry);
             go.SetActive(false);
-            Fill(go.AddComponent(t), 1);
+            Fill(go.AddComponent(t), 1, null);
         }
     }
 
@@ -191,8 +196,9 @@ public static class SceneLoader
         return go;
     }
 
-    static string KeyOf(Type type, FieldInfo f, Func<string, bool> has)
+    static string KeyOf(Type type, FieldInfo f, Func<string, bool> has, string owner)
     {
+        if (owner != null && has(owner + "." + f.Name)) return owner + "." + f.Name;
         for (Type t = type; t != null; t = t.BaseType)
             if (has(t.Name + "." + f.Name)) return t.Name + "." + f.Name;
         return null;

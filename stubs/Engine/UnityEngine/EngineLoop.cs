@@ -47,6 +47,7 @@ namespace UnityEngine
                 bool should = go.activeInHierarchy && b.enabledField;
                 if (should && !b.enabledState)
                 {
+                    if (!b.started && !pendingStart.Contains(b)) pendingStart.Add(b);
                     if (!b.awoken)
                     {
                         b.awoken = true;
@@ -55,7 +56,6 @@ namespace UnityEngine
                     }
                     b.enabledState = true;
                     Send(b, "OnEnable");
-                    if (!b.started && !pendingStart.Contains(b)) pendingStart.Add(b);
                 }
                 else if (!should && b.enabledState)
                 {
