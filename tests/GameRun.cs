@@ -39,6 +39,13 @@ public static class GameRun
 
     public static string LastErrors = "";
 
+    /// <summary>Reads the save the game left: the user data under the save key.</summary>
+    public static UserData ReadSave(string save)
+    {
+        Dictionary<string, string> prefs = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(Path.Combine(save, "playerprefs.json")));
+        return JsonFx.Json.JsonReader.Deserialize<UserData>(prefs[KiwiDefines.SaveKey]);
+    }
+
     /// <summary>Writes a save as the game keeps it: the user data JSON in the player prefs under the save key.</summary>
     public static void WriteSave(string save, UserData data)
     {
