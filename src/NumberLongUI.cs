@@ -1,56 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// A counter label for long amounts (gold). Setting value counts the label up (or down) to
-/// it over half a second of game time; setting holdvalue shows the number at once.
+/// A counter label for long amounts (gold); it counts as NumberUI does.
 /// </summary>
-public class NumberLongUI : MonoBehaviour
+public class NumberLongUI : NumberUI
 {
-    public UILabel lb_number;
-
-    const float count_time = 0.5f;
-
-    long target = 0;
-    long from = 0;
-    long current = 0;
-    float play_time = 0f;
-    bool is_count = false;
-
-    public long value
-    {
-        get { return target; }
-        set
-        {
-            from = current;
-            target = value;
-            play_time = 0f;
-            is_count = true;
-        }
-    }
-
-    public long holdvalue
-    {
-        get { return target; }
-        set
-        {
-            target = value;
-            current = value;
-            is_count = false;
-            lb_number.text = Defines.ReplacePrice(current);
-        }
-    }
-
-    void Update()
-    {
-        if (!is_count)
-            return;
-
-        play_time += Time.deltaTime;
-        float rate = Mathf.Clamp01(play_time / count_time);
-        current = from + (long)((target - from) * (double)rate);
-        lb_number.text = Defines.ReplacePrice(current);
-
-        if (rate >= 1f)
-            is_count = false;
-    }
 }
