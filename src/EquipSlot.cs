@@ -17,6 +17,12 @@ public class EquipSlot : MonoBehaviour
 	public UILabel lb_kind;
 	public EquipUI equip_ui;
 
+	void Awake ()
+	{
+		// No slot is selected when the menu is built.
+		SetSelectUI( false );
+	}
+
 	void Start ()
 	{
 		UIEventListener.Get( btn_slot ).onClick = ClickSlot;

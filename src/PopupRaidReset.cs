@@ -43,10 +43,10 @@ public class PopupRaidReset : PopupBase
 		KiwiDefines.PlaySFX (KiwiDefines.SFX_NAME.BlessUP);
 		UserData.Instance.gem -= cost_gem;
 
-		// The window ends and the boss of the current raid_index is back at full HP.
-		RaidTable raid_table = CSVData.RaidList.Find (a => a.Index == UserData.Instance.raid_index);
+		// The window ends and the boss of the current raid_index is back at full HP (the class
+		// bonus included, as the fight and the panel count it).
 		UserData.Instance.raid_remain_time = 0;
-		UserData.Instance.raid_hp = raid_table.HP;
+		UserData.Instance.raid_hp = RaidConfig.GetBoss ().hp;
 		UserData.Instance.Save ("RaidReset", true);
 		EventManager.Broadcast (GemUI.EVENT.UPDATE);
 

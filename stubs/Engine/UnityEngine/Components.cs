@@ -44,10 +44,12 @@ namespace UnityEngine
         public Material material { get { return _material; } }
     }
 
-    /// <summary>Emits for one second after Play, then has no particles left.</summary>
-    public class ParticleSystem : Component
+    /// <summary>Emits for one second after Play (and when its object becomes active), then has no particles left.</summary>
+    public class ParticleSystem : Behaviour
     {
+        public bool playOnAwake = true;
         float remaining;
+        void OnEnable() { if (playOnAwake) Play(true); }
         public int particleCount { get { return remaining > 0f ? 1 : 0; } }
         public void Play(bool withChildren) { remaining = 1f; ParticleTicker.Add(this); }
         public void Stop(bool withChildren) { remaining = 0f; }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources and the asset types (Unity engine): text files under Resources/ next to the
-// build; art is missing, so a Sprite, Shader, AnimationClip, AudioClip, Material or prefab is a blank placeholder.
+// build; art is missing, so a Sprite, Shader, AnimationClip, AudioClip, Material or prefab is a blank placeholder
+// (a prefab is a blank effect: an object whose particle system plays for a second).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,7 +38,13 @@ namespace UnityEngine
             if (!placeholders.TryGetValue(key, out found))
             {
                 string name = Path.GetFileName(path);
-                found = typeof(T) == typeof(GameObject) ? new GameObject(name, false) { isAsset = true } : (Object)Activator.CreateInstance(typeof(T));
+                if (typeof(T) == typeof(GameObject))
+                {
+                    GameObject prefab = new GameObject(name, false) { isAsset = true };
+                    prefab.AddComponent<ParticleSystem>();
+                    found = prefab;
+                }
+                else found = (Object)Activator.CreateInstance(typeof(T));
                 found.name = name;
                 placeholders[key] = found;
             }
