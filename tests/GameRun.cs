@@ -13,7 +13,10 @@ public static class GameRun
         return dir;
     }
 
-    public static string Play(string save, params string[] commands)
+    public static string Play(string save, params string[] commands) { return PlayOn("Android", save, commands); }
+
+    /// <summary>Runs the start as on another platform (GAME_PLATFORM), e.g. IPhonePlayer.</summary>
+    public static string PlayOn(string platform, string save, params string[] commands)
     {
         string game = typeof(Player).Assembly.Location;
         ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + game + "\"")
@@ -25,6 +28,7 @@ public static class GameRun
         };
         info.Environment["GAME_SAVE_DIR"] = save;
         info.Environment["GAME_SEED"] = "7";
+        info.Environment["GAME_PLATFORM"] = platform;
         using (Process p = Process.Start(info))
         {
             System.Threading.Tasks.Task<string> err = p.StandardError.ReadToEndAsync();

@@ -143,6 +143,8 @@ public static class Player
         List<string> parts = new List<string>();
         UILabel label = go.GetComponent<UILabel>();
         if (label != null) parts.Add("\"" + label.text + "\"");
+        UI2DSprite sprite = go.GetComponent<UI2DSprite>();
+        if (sprite != null && sprite.sprite2D != null) parts.Add("[sprite " + sprite.sprite2D.name + "]");
         UIInput input = go.GetComponent<UIInput>();
         if (input != null) parts.Add("[input \"" + input.value + "\"]");
         UISlider slider = go.GetComponent<UISlider>();

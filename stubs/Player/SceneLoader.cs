@@ -20,7 +20,7 @@ public static class SceneLoader
             "SceneManager/Kiwi_CPI:Kiwi_CPI", "SceneManager/PlayFabBase:PlayFabBase", "SceneManager/GlobalOption:GlobalOption",
             "SceneManager/LoadingUI:LoadingUI", "SceneManager/NoticePopup:NoticePopup" } },
         { "SceneTitle", new[] { "SceneTitle:SceneTitle" } },
-        { "SceneLobby", new[] { "SceneLobby:SceneLobby", "LobbyManager:LobbyManager", "Background:Background", "EffectManager:EffectManager", "GemUI:GemUI" } },
+        { "SceneLobby", new[] { "SceneLobby:SceneLobby", "Background:Background", "LobbyManager:LobbyManager", "EffectManager:EffectManager", "GemUI:GemUI" } },
         { "SceneGame", new[] { "SceneGame:SceneGame", "GameManager:GameManager", "EffectManager:EffectManager" } },
         { "SceneRaid", new[] { "SceneRaid:SceneRaid", "RaidManager:RaidManager", "EffectManager:EffectManager" } },
         { "SceneBlank", new string[0] },
