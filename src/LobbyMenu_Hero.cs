@@ -161,6 +161,8 @@ public class LobbyMenu_Hero : MenuBase
         PopupEvolution popup = (PopupEvolution)popup_base;
         if (popup.is_success)
         {
+            // Both heroes are gone, so the slot is emptied as after a release.
+            NonSelectSlot();
             SettingScroll(true);
         }
         else
@@ -186,6 +188,7 @@ public class LobbyMenu_Hero : MenuBase
 
     void UpdateLevelUp()
     {
+        UpdateSelectUnit();
         SettingScroll(true);
     }
 

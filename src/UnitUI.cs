@@ -32,6 +32,8 @@ public class UnitUI : MonoBehaviour
 		lb_star.gameObject.SetActive( data != null && is_star );
 		lb_class.gameObject.SetActive( data != null && is_class );
 		go_team.SetActive( data != null && is_team && IsTeam( data ) );
+		// The select look is off after each rebind; SetSelectUI turns it on again.
+		go_select.SetActive( false );
 
 		if ( data == null ) return;
 

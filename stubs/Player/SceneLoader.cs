@@ -159,6 +159,7 @@ public static class SceneLoader
         if (type.IsAbstract) return null;
         GameObject child = Child(owner.gameObject, name);
         Component made = type == typeof(Transform) ? child.transform : child.AddComponent(type);
+        if (made is EffectObject) child.AddComponent<ParticleSystem>(); // a blank effect, as an effect's art would be
         string itemKey = KeyOf(owner.GetType(), f, items.ContainsKey, ownerKey);
         string path = KeyOf(owner.GetType(), f, k => true, null);
         FieldInfo itemField = type.GetField("item");
