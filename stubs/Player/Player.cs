@@ -26,7 +26,8 @@ public static class Player
             Execute(line);
     }
 
-    /// <summary>Plays from SceneSplash until the lobby is loaded (or 30 seconds pass).</summary>
+    /// <summary>Plays from SceneSplash until the lobby is loaded (or 30 seconds pass), then one more second, so the
+    /// lobby's fade and its first server answers are done.</summary>
     public static void Boot(TextWriter writer)
     {
         output = writer;
@@ -40,7 +41,7 @@ public static class Player
             EngineLoop.Step();
             if (Kiwi_Scene.Instance != null && Kiwi_Scene.Instance.currentScene == Kiwi_Scene.SceneName.SceneLobby && Kiwi_Scene.Instance.isLoaded) break;
         }
-        Frames(FramesAfterCommand);
+        Frames((int)Math.Round(1f / EngineLoop.frameStep));
     }
 
     public static void Frames(int count)

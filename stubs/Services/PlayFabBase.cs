@@ -1,5 +1,5 @@
 // Stands in for the PlayFab client glue (sign-in, user data, display name, statistics, leaderboards,
-// server time, title data and news), answering at once from the local store PlayFabManager keeps.
+// server time, title data and news), answering from the local store PlayFabManager keeps after a short network delay.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,17 +62,46 @@ public class PlayFabBase : MonoBehaviour
 		get { return PlayFabManager.GetLocalPlayer(PlayFabManager.Load()).DisplayName; }
 	}
 
+	/// <summary>
+	/// Answers arrive on a later frame, as over the network; a request made during a scene load is
+	/// answered after it.
+	/// </summary>
+	const float latency = 0.1f;
+	List<KeyValuePair<float, Action>> answers = new List<KeyValuePair<float, Action>>();
+
 	void Awake()
 	{
 		Instance = this;
 	}
 
+	void Answer(Action answer)
+	{
+		answers.Add(new KeyValuePair<float, Action>(Time.unscaledTime + latency, answer));
+	}
+
+	void Update()
+	{
+		foreach (KeyValuePair<float, Action> answer in answers.ToArray())
+		{
+			if (answer.Key > Time.unscaledTime)
+				continue;
+			answers.Remove(answer);
+			answer.Value();
+		}
+	}
+
+	/// <summary>
+	/// PlayFab's Google login rides on the Google Play sign-in, so the game service is signed in
+	/// first (Kiwi_Platform.Login, as the local player) when it is not yet.
+	/// </summary>
 	public void Login()
 	{
+		if (!Kiwi_Platform.Instance.IsLogin)
+			Kiwi_Platform.Instance.Login();
 		PlayFabManager.GetLocalPlayer(PlayFabManager.Load());
 		IsLogin = true;
-		EventManager.Broadcast(RESPONSE_EVENT.Login);
-		EventManager.Broadcast(RESPONSE_EVENT.GetAccountInfo);
+		Answer(() => EventManager.Broadcast(RESPONSE_EVENT.Login));
+		Answer(() => EventManager.Broadcast(RESPONSE_EVENT.GetAccountInfo));
 	}
 
 	public void RequestGetUserData(PlayFabUserData data)
@@ -80,7 +109,7 @@ public class PlayFabBase : MonoBehaviour
 		string value;
 		if (!PlayFabManager.GetLocalPlayer(PlayFabManager.Load()).Data.TryGetValue(data.key, out value))
 			value = string.Empty;
-		EventManager.Broadcast(PlayFabManager.RESPONSE_EVENT_CUSTOM.LoadGame, value);
+		Answer(() => EventManager.Broadcast(PlayFabManager.RESPONSE_EVENT_CUSTOM.LoadGame, value));
 	}
 
 	public void RequestUpdateUserData(string key, string value)
@@ -95,7 +124,7 @@ public class PlayFabBase : MonoBehaviour
 		PlayFabManager.Store store = PlayFabManager.Load();
 		PlayFabManager.GetLocalPlayer(store).DisplayName = displayName;
 		PlayFabManager.Save(store);
-		EventManager.Broadcast(RESPONSE_EVENT.UpdateDisplayNameSuccess);
+		Answer(() => EventManager.Broadcast(RESPONSE_EVENT.UpdateDisplayNameSuccess));
 	}
 
 	/// <summary>
@@ -119,7 +148,7 @@ public class PlayFabBase : MonoBehaviour
 		int count = Math.Min(maxResultsCount, ranking.Count - start);
 
 		SetLeaderboard(statisticName, LeaderBoardEntryData.KIND.Global, ranking.GetRange(start, count));
-		EventManager.Broadcast(RESPONSE_EVENT.GetLeaderBoard);
+		Answer(() => EventManager.Broadcast(RESPONSE_EVENT.GetLeaderBoard));
 	}
 
 	/// <summary>
@@ -144,7 +173,7 @@ public class PlayFabBase : MonoBehaviour
 		int count = Math.Min(maxResultsCount, ranking.Count - start);
 
 		SetLeaderboard(statisticName, LeaderBoardEntryData.KIND.Friend, ranking.GetRange(start, count));
-		EventManager.Broadcast(RESPONSE_EVENT.GetLeaderBoardAround);
+		Answer(() => EventManager.Broadcast(RESPONSE_EVENT.GetLeaderBoardAround));
 	}
 
 	void SetLeaderboard(string statisticName, LeaderBoardEntryData.KIND kind, List<PlayerLeaderboardEntry> list)
@@ -158,11 +187,11 @@ public class PlayFabBase : MonoBehaviour
 
 	public void RequestGetTime()
 	{
-		EventManager.Broadcast(RESPONSE_EVENT.GetTime, DateTime.UtcNow);
+		Answer(() => EventManager.Broadcast(RESPONSE_EVENT.GetTime, DateTime.UtcNow));
 	}
 
 	/// <summary>
-	/// Title data from title_data.json in the build folder, read on each request. A value written
+	/// Title data from title_data.json (see TitleDataPath), read on each request. A value written
 	/// as a JSON string is given as that string, any other value as its JSON text.
 	/// </summary>
 	public void RequestGetTitleData()
@@ -178,7 +207,7 @@ public class PlayFabBase : MonoBehaviour
 			}
 		}
 		PlayFabCenter.titleDataList = list;
-		EventManager.Broadcast(RESPONSE_EVENT.GetTitleData);
+		Answer(() => EventManager.Broadcast(RESPONSE_EVENT.GetTitleData));
 	}
 
 	/// <summary>
@@ -198,11 +227,19 @@ public class PlayFabBase : MonoBehaviour
 			news.RemoveRange(count, news.Count - count);
 
 		PlayFabCenter.titleNewsList = news;
-		EventManager.Broadcast(RESPONSE_EVENT.GetTitleNews);
+		Answer(() => EventManager.Broadcast(RESPONSE_EVENT.GetTitleNews));
 	}
 
+	/// <summary>
+	/// The server's title data: title_data.json in the save folder when there is one (a run's own
+	/// title data, kept with the rest of the server's data), else the one in the build folder.
+	/// </summary>
 	static string TitleDataPath
 	{
-		get { return Path.Combine(AppContext.BaseDirectory, TITLE_DATA_FILE); }
+		get
+		{
+			string own = Path.Combine(PlayFabManager.SaveDir, TITLE_DATA_FILE);
+			return File.Exists(own) ? own : Path.Combine(AppContext.BaseDirectory, TITLE_DATA_FILE);
+		}
 	}
 }

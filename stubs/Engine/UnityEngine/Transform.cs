@@ -74,7 +74,10 @@ namespace UnityEngine
             while (!done && stack.Count > 0)
             {
                 System.Collections.IEnumerator top = stack.Peek();
-                if (!top.MoveNext()) { stack.Pop(); continue; }
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (System.Exception e) { Debug.LogException(e); break; }
+                if (!more) { stack.Pop(); continue; }
                 object y = top.Current;
                 if (y is System.Collections.IEnumerator) { stack.Push((System.Collections.IEnumerator)y); continue; }
                 if (y is WaitForSeconds) ((WaitForSeconds)y).until = Time.time + ((WaitForSeconds)y).seconds;
