@@ -76,6 +76,12 @@ public static class SceneLoader
         { "RankingBase.pool", "RankingItem" },
     };
 
+    /// <summary>Components a scene puts on the object of a GameObject field: "Class.field" -> component.</summary>
+    static readonly Dictionary<string, string> extras = new Dictionary<string, string>
+    {
+        { "LobbyMenu_Main.btn_mission", "NewAlert" },
+    };
+
     static Dictionary<string, Type> types;
     /// <summary>The components the tables place, in this scene and in the scenes kept across loads.</summary>
     static List<Component> placed = new List<Component>();
@@ -132,6 +138,8 @@ public static class SceneLoader
             {
                 GameObject child = Child(c.gameObject, f.Name);
                 if (f.Name == "POPUP" || f.Name == "MENU") AddEntries(c.GetType(), child, f.Name == "POPUP" ? "POPUP_LIST" : "MENU_LIST");
+                string extraKey = KeyOf(c.GetType(), f, extras.ContainsKey, owner);
+                if (extraKey != null) Fill(child.AddComponent(FindType(extras[extraKey])), depth + 1, null);
                 f.SetValue(c, child);
             }
             else if (typeof(Component).IsAssignableFrom(ft) && current == null && depth < 6)
