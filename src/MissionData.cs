@@ -29,7 +29,7 @@ public class MissionData
         }
     }
 
-    static void RenewMission()
+    public static void RenewMission()
     {
         UserData.Instance.mission_list.Clear();
         for (int i = 0; i < CSVData.MissionList.Count; i++)

@@ -30,7 +30,10 @@ public class PopupMission : PopupBase
 
 		// Same rule as MissionData.ReportMission: an empty list or a run-out time starts over.
 		if (UserData.Instance.mission_list.Count == 0 || UserData.Instance.mssion_remain_time <= 0)
-			RenewMission ();
+		{
+			MissionData.RenewMission ();
+			UserData.Instance.Save ("RenewMission", true);
+		}
 
 		SetItem ();
 		sv.ResetPosition ();
@@ -46,19 +49,6 @@ public class PopupMission : PopupBase
 	/// A new mission per MissionTable row, with no progress, for another MissionData.mission_time
 	/// seconds.
 	/// </summary>
-	void RenewMission ()
-	{
-		UserData.Instance.mission_list.Clear ();
-		for (int i = 0; i < CSVData.MissionList.Count; i++)
-		{
-			MissionTable table = CSVData.MissionList[i];
-			UserData.Instance.mission_list.Add (new Mission (table.Index, 0, table.Value));
-		}
-
-		UserData.Instance.mssion_remain_time = MissionData.mission_time;
-		UserData.Instance.Save ("RenewMission", true);
-	}
-
 	void SetItem ()
 	{
 		pool.DeActiveAll ();
