@@ -19,8 +19,6 @@ namespace UnityEngine
         public bool isPlaying { get { return remaining > 0f; } }
         public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
         public bool Play() { remaining = clip != null ? clip.length : 1f; return true; }
-        public bool Play(string animation) { AnimationClip c; remaining = clips.TryGetValue(animation, out c) ? c.length : 1f; return true; }
-        public void Stop() { remaining = 0f; }
         void Update() { if (remaining > 0f) remaining -= Time.deltaTime; }
     }
 
@@ -28,13 +26,12 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop, mute;
+        public bool loop;
         float remaining;
 
         public bool isPlaying { get { return loop ? remaining != 0f : remaining > 0f; } }
         public void Play() { remaining = clip != null ? clip.length : 1f; }
         public void Stop() { remaining = 0f; }
-        public void PlayOneShot(AudioClip shot) { }
         void Update() { if (!loop && remaining > 0f) remaining -= Time.unscaledDeltaTime; }
     }
 

@@ -62,7 +62,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { foreach (Component c in components) if (c is T) return (T)(object)c; return default(T); }
-        public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() { List<T> l = new List<T>(); foreach (Component c in components) if (c is T) l.Add((T)(object)c); return l.ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -106,10 +105,8 @@ namespace UnityEngine
         public GameObject gameObject { get { return gameObjectField; } }
         public Transform transform { get { return gameObjectField.transform; } }
         public override string name { get { return gameObjectField.name; } set { gameObjectField.name = value; } }
-        public string tag { get; set; }
 
         public T GetComponent<T>() { return gameObjectField.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObjectField.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObjectField.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObjectField.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObjectField.GetComponentsInChildren<T>(includeInactive); }
@@ -126,8 +123,6 @@ namespace UnityEngine
             get { return enabledField; }
             set { if (enabledField == value) return; enabledField = value; EngineLoop.Refresh(gameObject); }
         }
-
-        public bool isActiveAndEnabled { get { return enabledState; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -148,17 +143,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
-
-        public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-
-        System.Collections.IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            EngineLoop.Send(this, methodName);
-        }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -24,7 +24,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
@@ -33,9 +33,9 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { EngineLoop.keysDown.Add(key); }
     }
 
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxPlayer, Android, IPhonePlayer }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { English, Korean, Japanese, ChineseSimplified, ChineseTraditional, Unknown }
+    public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage { English }
 
     public static class Application
     {
@@ -64,8 +64,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout { get; set; }
-        public static int width { get { return 1280; } }
-        public static int height { get { return 720; } }
     }
 
     public static class SleepTimeout { public const int NeverSleep = -1; }
@@ -78,8 +76,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
         public static void LogException(Exception e) { Console.Error.WriteLine("exception: " + e); }
     }
