@@ -191,9 +191,6 @@ public class BattleTeamUI : MonoBehaviour
 
 	void OnDeath()
 	{
-		if ( !is_live )
-			return;
-
 		is_live = false;
 
 		// A beaten monster side vanishes in a flash; the heroes stay on screen for a rebirth.
@@ -239,7 +236,6 @@ public class BattleTeamUI : MonoBehaviour
 		DamageItem item = damage_ui.GetComponent<DamageItem>();
 		// Numbers over the heroes float up, numbers over the monsters float down.
 		item.Play( damage , team_kind == UnitData.KIND.HERO );
-		item.end_y = 200f;
 		item.ActionFinish = RemoveDamageUI;
 	}
 

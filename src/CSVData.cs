@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
-using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// The game tables, read from Resources/CSV/&lt;Table&gt;.csv. The header row names public fields
+/// The game tables, read from Resources/CSV/&lt;Table&gt;.csv. Each header cell names a public field
 /// of the table class; each other row becomes one entry, in file order.
 /// </summary>
 public class CSVData
@@ -40,19 +39,16 @@ public class CSVData
         MissionList = LoadData<MissionTable>("MissionTable");
     }
 
-    /// <summary>
-    /// Columns with no field of that name are skipped.
-    /// </summary>
     public static List<T> LoadData<T>(string table_name) where T : new()
     {
         List<T> list = new List<T>();
         TextAsset text_asset = Resources.Load<TextAsset>(string.Format("CSV/{0}", table_name));
 
         string[] lines = text_asset.text.Replace("\r", string.Empty).Split('\n');
-        List<string> header = SplitLine(lines[0].TrimStart('\uFEFF'));
+        string[] header = lines[0].TrimStart('\uFEFF').Split(',');
 
-        FieldInfo[] fields = new FieldInfo[header.Count];
-        for (int i = 0; i < header.Count; i++)
+        FieldInfo[] fields = new FieldInfo[header.Length];
+        for (int i = 0; i < header.Length; i++)
             fields[i] = typeof(T).GetField(header[i].Trim(), BindingFlags.Public | BindingFlags.Instance);
 
         for (int line = 1; line < lines.Length; line++)
@@ -60,15 +56,10 @@ public class CSVData
             if (lines[line].Trim().Length == 0)
                 continue;
 
-            List<string> values = SplitLine(lines[line]);
+            string[] values = lines[line].Split(',');
             T row = new T();
-            for (int i = 0; i < fields.Length && i < values.Count; i++)
-            {
-                if (fields[i] == null)
-                    continue;
-
+            for (int i = 0; i < fields.Length && i < values.Length; i++)
                 fields[i].SetValue(row, ToValue(values[i].Trim(), fields[i].FieldType));
-            }
             list.Add(row);
         }
 
@@ -76,92 +67,21 @@ public class CSVData
     }
 
     /// <summary>
-    /// Splits on commas; a cell in double quotes may hold commas, and "" inside it is one quote.
-    /// </summary>
-    static List<string> SplitLine(string line)
-    {
-        List<string> cells = new List<string>();
-        StringBuilder cell = new StringBuilder();
-        bool is_quote = false;
-
-        for (int i = 0; i < line.Length; i++)
-        {
-            char c = line[i];
-            if (is_quote)
-            {
-                if (c == '"' && i + 1 < line.Length && line[i + 1] == '"')
-                {
-                    cell.Append('"');
-                    i++;
-                }
-                else if (c == '"')
-                    is_quote = false;
-                else
-                    cell.Append(c);
-            }
-            else if (c == '"')
-                is_quote = true;
-            else if (c == ',')
-            {
-                cells.Add(cell.ToString());
-                cell.Length = 0;
-            }
-            else
-                cell.Append(c);
-        }
-        cells.Add(cell.ToString());
-
-        return cells;
-    }
-
-    /// <summary>
-    /// The cell as the field's type: string, enum name, bool, number, or an Obscured type made
-    /// from its plain value through the type's implicit conversion. An empty number cell is 0.
+    /// The cell as the field's type: string, number, or an Obscured type made from its plain
+    /// value through the type's implicit conversion.
     /// </summary>
     static object ToValue(string text, Type type)
     {
         if (type == typeof(string))
             return text;
 
-        if (type.IsEnum)
-            return Enum.Parse(type, text, true);
-
-        if (type == typeof(bool))
-            return text == "1" || string.Equals(text, "true", StringComparison.OrdinalIgnoreCase);
-
         if (type.IsPrimitive)
-            return Convert.ChangeType(text.Length == 0 ? "0" : text, type, CultureInfo.InvariantCulture);
+            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 
-        MethodInfo to_obscured = GetImplicitFromPlain(type);
+        MethodInfo to_obscured = Array.Find(type.GetMethods(BindingFlags.Public | BindingFlags.Static),
+            m => m.Name == "op_Implicit" && m.ReturnType == type);
         Type plain_type = to_obscured.GetParameters()[0].ParameterType;
         return to_obscured.Invoke(null, new object[] { ToValue(text, plain_type) });
-    }
-
-    /// <summary>
-    /// The implicit conversion into the type from the plain type it converts back to
-    /// (ObscuredLong from long, ObscuredString from string, ...).
-    /// </summary>
-    static MethodInfo GetImplicitFromPlain(Type type)
-    {
-        MethodInfo[] methods = type.GetMethods(BindingFlags.Public | BindingFlags.Static);
-
-        Type plain_type = null;
-        foreach (MethodInfo method in methods)
-        {
-            if (method.Name == "op_Implicit" && method.GetParameters()[0].ParameterType == type)
-            {
-                plain_type = method.ReturnType;
-                break;
-            }
-        }
-
-        foreach (MethodInfo method in methods)
-        {
-            if (method.Name == "op_Implicit" && method.ReturnType == type && method.GetParameters()[0].ParameterType == plain_type)
-                return method;
-        }
-
-        throw new InvalidCastException(string.Format("CSVData: no conversion to {0}", type.Name));
     }
 
     /// <summary>
@@ -169,10 +89,7 @@ public class CSVData
     /// </summary>
     public static float ObjectToFloat(object value)
     {
-        float result = 0f;
-        if (value == null)
-            return result;
-
+        float result;
         float.TryParse(value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out result);
         return result;
     }

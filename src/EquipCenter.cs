@@ -50,10 +50,6 @@ public class EquipCenter
     public static EquipData GetEquipTotal()
     {
         EquipData total = new EquipData();
-        total.hp = 0;
-        total.attack = 0;
-        total.defence = 0;
-        total.speed = 0;
 
         for (int i = 0; i < Enum.GetValues(typeof(EquipmentsTable.KIND)).Length; i++)
         {

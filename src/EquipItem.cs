@@ -35,14 +35,11 @@ public class EquipItem : MonoBehaviour
 		equip_data = data;
 
 		equip_ui.SetItem( data );
-		equip_ui.SetGradeUI( true );
 
 		lb_hp.text = string.Format( "HP {0}", Defines.ReplacePrice( ( long ) data.hp ) );
 		lb_attack.text = string.Format( "ATK {0}", Defines.ReplacePrice( ( long ) data.attack ) );
 		lb_speed.text = string.Format( "SPD {0}", Defines.ReplacePrice( ( long ) data.speed ) );
 		lb_defence.text = string.Format( "DEF {0}", Defines.ReplacePrice( ( long ) data.defence ) );
-
-		SetSelectUI( UserData.Instance.equip_list.Contains( data.unique_no ) );
 	}
 
 	/// <summary>

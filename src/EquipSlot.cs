@@ -50,7 +50,6 @@ public class EquipSlot : MonoBehaviour
 		if ( data == null ) return;
 
 		equip_ui.SetItem( data );
-		equip_ui.SetGradeUI( true );
 	}
 
 	public void SetSelectUI( bool is_select )

@@ -13,10 +13,6 @@ public static class EventManager
     public static void AddListener<T>(Enum evt, Action<T> handler) { Add(evt, handler); }
     public static void AddListener<T1, T2>(Enum evt, Action<T1, T2> handler) { Add(evt, handler); }
 
-    public static void RemoveListener(Enum evt, Action handler) { Remove(evt, handler); }
-    public static void RemoveListener<T>(Enum evt, Action<T> handler) { Remove(evt, handler); }
-    public static void RemoveListener<T1, T2>(Enum evt, Action<T1, T2> handler) { Remove(evt, handler); }
-
     public static void Broadcast(Enum evt)
     {
         foreach (Delegate d in GetListeners(evt))
@@ -68,16 +64,9 @@ public static class EventManager
             list.Add(handler);
     }
 
-    static void Remove(Enum evt, Delegate handler)
-    {
-        List<Delegate> list;
-        if (listeners.TryGetValue(evt, out list))
-            list.Remove(handler);
-    }
-
     /// <summary>
-    /// Drops handlers of destroyed objects, then answers a copy, so handlers may add or remove
-    /// listeners while the event is being sent.
+    /// Drops handlers of destroyed objects, then answers a copy, so handlers may add listeners
+    /// while the event is being sent.
     /// </summary>
     static List<Delegate> GetListeners(Enum evt)
     {

@@ -7,7 +7,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// </summary>
 public class HeroStatTable
 {
-    public ObscuredInt Index;
     public ObscuredInt Star;
     public ObscuredString Class;
     public ObscuredInt LV_MAX;

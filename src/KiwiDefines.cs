@@ -106,14 +106,12 @@ public static class KiwiDefines
 
     public static bool IsTouch { get { return true; } }
 
-    static int touch_threshold;
-
     /// <summary>
-    /// The drag distance, in pixels, below which a touch counts as a tap.
+    /// The drag distance, in pixels, below which a touch counts as a tap. Nothing here tells a drag
+    /// from a tap, so it is not kept.
     /// </summary>
     public static void touchThreshold(int threshold)
     {
-        touch_threshold = threshold;
     }
 
     #region 설정
@@ -236,7 +234,7 @@ public static class KiwiDefines
     }
 
     /// <summary>
-    /// Shows a news item of the title as a notice once its date has come.
+    /// Shows a news item of the title as a notice, unless it is dated later than now.
     /// </summary>
     public static void ShowTitleNews(TitleNewsItem news)
     {

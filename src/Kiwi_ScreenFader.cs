@@ -33,7 +33,6 @@ public class Kiwi_ScreenFader : MonoBehaviour
     void Awake()
     {
         instance = this;
-        spr_fade.alpha = 0f;
         spr_fade.gameObject.SetActive(false);
     }
 
@@ -57,7 +56,7 @@ public class Kiwi_ScreenFader : MonoBehaviour
             return;
 
         play_time += Time.unscaledDeltaTime;
-        float rate = fade_time > 0f ? Mathf.Clamp01(play_time / fade_time) : 1f;
+        float rate = Mathf.Clamp01(play_time / fade_time);
         SetAlpha(rate);
 
         if (rate < 1f)

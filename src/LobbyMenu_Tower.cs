@@ -1,7 +1,5 @@
-using System;
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Lobby tower screen: edits the TOWER team, shows its stats and the best floor, and enters the
@@ -103,7 +101,6 @@ public class LobbyMenu_Tower : MenuBase
             slots[i].SetSlotUnit(UnitCenter.GetHeroSlot(UnitCenter.TEAM_KIND.TOWER, i));
         }
 
-        // 편성 스텟
         UnitData unit = UnitCenter.GetHeroTeamTotal(UnitCenter.GetHeroTeamBase(UserData.Instance.team_tower));
         team_stats_ui.SetUnit(unit);
     }
@@ -122,8 +119,7 @@ public class LobbyMenu_Tower : MenuBase
 
     private void RemoveTeam(UnitSlot slot)
     {
-        select_slot = slot;
-        UnitCenter.SetHeroSlot(UnitCenter.TEAM_KIND.TOWER, select_slot.slot_num, -1);
+        UnitCenter.SetHeroSlot(UnitCenter.TEAM_KIND.TOWER, slot.slot_num, -1);
 
         UpdateSlot();
     }

@@ -18,7 +18,6 @@ public class NumberUI : MonoBehaviour
 
     public long value
     {
-        get { return target; }
         set
         {
             from = current;
@@ -30,7 +29,6 @@ public class NumberUI : MonoBehaviour
 
     public long holdvalue
     {
-        get { return target; }
         set
         {
             target = value;

@@ -12,7 +12,6 @@ public class PackageTable
         VIP = 0
     }
 
-    public ObscuredInt Index;
     public string ID;
     public string Shop_ID;
     public ObscuredInt StartTime;

@@ -16,8 +16,6 @@ public class PopupBase : MonoBehaviour
     public bool isOverlap;
     public bool is_blur;
 
-    protected string custom;
-
     public bool isActive { get { return gameObject.activeSelf; } }
 
     public virtual void OpenPopup()
@@ -51,8 +49,10 @@ public class PopupBase : MonoBehaviour
             EventManager.Broadcast<PopupBase>(RaidManager.EVENT.POPUP_CLOSE, this);
     }
 
+    /// <summary>
+    /// Which variant to show (Popup_CPI: the offer wall); no popup here has variants, so it is not kept.
+    /// </summary>
     public void SetCustom(string custom)
     {
-        this.custom = custom;
     }
 }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The blessing chosen when the tower's blessing meter fills (and after a rebirth): one StatUPItem
 /// row per stat (HP, ATK, SPD, DEF) shows the team base, the blessing percent, the equipment bonus

@@ -58,8 +58,6 @@ public class PopupDefeat : PopupBase
 	void ClickGiveUp (GameObject go)
 	{
 		KiwiDefines.PlaySFX (KiwiDefines.SFX_NAME.Button);
-
-		is_rebirth = false;
 		ClosePopup ();
 	}
 }

@@ -45,10 +45,6 @@ public class PopupMission : PopupBase
 		lb_remain_time.text = string.Format (Defines.TimeFormat[1], (int)s.TotalHours, s.Minutes, s.Seconds);
 	}
 
-	/// <summary>
-	/// A new mission per MissionTable row, with no progress, for another MissionData.mission_time
-	/// seconds.
-	/// </summary>
 	void SetItem ()
 	{
 		pool.DeActiveAll ();

@@ -8,7 +8,6 @@ public class PopupPickEquipments : PopupBase
 	public GameObject btn_close;
 
 	public EquipUI equip_ui;
-	public UILabel lb_grade;
 	public UILabel lb_stats;
 
 	void Start ()
@@ -25,9 +24,7 @@ public class PopupPickEquipments : PopupBase
 	public void SetItem (EquipData data)
 	{
 		equip_ui.SetItem (data);
-		equip_ui.SetGradeUI (true);
 
-		lb_grade.text = data.grade_kind.ToString ();
 		lb_stats.text = string.Format ("HP {0}    ATK {1}    SPD {2}    DEF {3}",
 			Defines.ReplacePrice ((long)data.hp), Defines.ReplacePrice ((long)data.attack),
 			Defines.ReplacePrice ((long)data.speed), Defines.ReplacePrice ((long)data.defence));

@@ -23,10 +23,6 @@ public class PopupRateUs : PopupBase
 	void ClickRate (GameObject go)
 	{
 		KiwiDefines.PlaySFX (KiwiDefines.SFX_NAME.Button);
-		// LobbyMenu_Main already sets is_review before opening; rating from here sets it too.
-		UserData.Instance.is_review = true;
-		UserData.Instance.Save ("RateUs", true);
-
 		Kiwi_Common.Instance.OpenMarket ();
 		ClosePopup ();
 	}

@@ -36,15 +36,6 @@ public class PopupVIPPackage : PopupBase
 	{
 		KiwiDefines.PlaySFX (KiwiDefines.SFX_NAME.Button);
 		ShopCashTable table = CSVData.ShopCashList.Find (x => x.GetID () == ShopCashTable.ID_KIND.VIP);
-
-		// Same flow as PopupGemShop.BuyItem: the CB server skips payment and answers at once.
-		if (PlayFabBase.Instance.server == PlayFabBase.SERVER.CB)
-		{
-			EventManager.Broadcast (Kiwi_Common.EVENT.PurchaseItemResult, table.GetSKU ());
-		}
-		else
-		{
-			EventManager.Broadcast (Kiwi_Common.EVENT.PurchaseItem, table.GetSKU ());
-		}
+		EventManager.Broadcast (Kiwi_Common.EVENT.PurchaseItem, table.GetSKU ());
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// One ranking tab: the global leaderboard of leader_board as rank, name and score rows.

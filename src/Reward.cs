@@ -1,5 +1,5 @@
 /// <summary>
-/// What a purchase, floor, mission or bonus paid: the currency and the amount.
+/// What a purchase, coupon, mission or daily bonus paid: the currency and the amount.
 /// </summary>
 public class Reward
 {

@@ -29,14 +29,12 @@ public class ShopCashTable
         Apple
     }
 
-    public ObscuredInt Index;
     public string ID;
     public string Store;
     public string StoreType;
     public string SKU;
     public ObscuredInt ItemCount;
     public string Price;
-    public string Image;
 
     public ID_KIND GetID()
     {

@@ -5,8 +5,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// </summary>
 public class ShopGoldTable
 {
-    public ObscuredInt Index;
     public ObscuredInt Price;
     public ObscuredInt ItemCount;
-    public string Image;
 }

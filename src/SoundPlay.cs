@@ -8,7 +8,7 @@ using UnityEngine;
 public class SoundPlay : MonoBehaviour
 {
     /// <summary>
-    /// Cleared by EffectManager while it preloads its effects.
+    /// Cleared by EffectManager when it preloads its effects; nothing reads it.
     /// </summary>
     public static bool isPlay;
 

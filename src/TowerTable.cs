@@ -7,7 +7,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// </summary>
 public class TowerTable
 {
-    public ObscuredInt Index;
     public ObscuredInt Floor_Min;
     public ObscuredInt Floor_Max;
     public ObscuredInt Monster_Count;

@@ -60,23 +60,6 @@ public class UnitUI : MonoBehaviour
 		return UserData.Instance.team_tower.Contains( unique_no ) || UserData.Instance.team_raid.Contains( unique_no );
 	}
 
-	string GetClassName( UnitData.CLASS_KIND kind )
-	{
-		switch ( kind )
-		{
-		case UnitData.CLASS_KIND.Warrior:
-			return KiwiDefines.GetLocalization( KiwiDefines.CSV.Lobby_Class_Warrior );
-		case UnitData.CLASS_KIND.Wizard:
-			return KiwiDefines.GetLocalization( KiwiDefines.CSV.Lobby_Class_Wizard );
-		case UnitData.CLASS_KIND.Rogue:
-			return KiwiDefines.GetLocalization( KiwiDefines.CSV.Lobby_Class_Rogue );
-		case UnitData.CLASS_KIND.Knight:
-			return KiwiDefines.GetLocalization( KiwiDefines.CSV.Lobby_Class_Knight );
-		}
-
-		return kind.ToString();
-	}
-
 	/// <summary>
 	/// Heroes and bosses take picture and class from their table row, since the UnitData of a team
 	/// slot carries only index, level and star; monsters have no row and keep their own class.
@@ -104,7 +87,7 @@ public class UnitUI : MonoBehaviour
 			break;
 		}
 
-		lb_class.text = GetClassName( class_kind );
+		lb_class.text = KiwiDefines.GetLocalization( "Lobby_Class_" + class_kind );
 
 		spr_unit.sprite2D = spr;
 		// A reused slot may still be tinted by a hit flash (RaidUnitUI), so the colour is reset.

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Xunit;
 
@@ -56,7 +55,7 @@ public class EquipmentTests
     [Fact]
     public void EquippedItemsFillSlotsAndTotals_AGoneItemLeavesItsSlotEmpty()
     {
-        // Boots slot holds unique_no 99, which no item has.
+        // Armor and boots slots hold unique_no 99, which no item has.
         string output = Menu(Save(new[] { 5, 13, 16 }, new[] { 5, 99, 6, 99 }), "wait 1", "show");
         Assert.Contains("lb_grade \"SS\"", Under(output, "slots_0"));
         Assert.Contains("go_empty", Under(output, "slots_1"));

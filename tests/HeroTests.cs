@@ -97,6 +97,20 @@ public class HeroTests
     }
 
     [Fact]
+    public void EvolutionNeedsMaxLevelAStarBelowFiveAndGold()
+    {
+        string save = MakeSave(500, 100, 30, "9:1:1", "50:5:4", "10:1:7", "20:2:2");
+        string[] s = Play(save, "btn_hero", "click item_3/btn_select", "click go_evolution", "show", "click btn_ok",
+            "click item_2/btn_select", "click go_evolution", "show", "click btn_ok", "click item_0/btn_select", "click go_evolution", "show",
+            "click Popup_TeamFormation/btn_close", "click item_1/btn_select", "click go_evolution", "click Unit_0/btn_select", "click btn_evolution", "show");
+        Assert.Contains("max level before evolving", s[0]);
+        Assert.Contains("already has the most stars", s[1]);
+        Assert.Contains("go_empty [shown]", s[2]);
+        Assert.Contains("Not enough gold. Open the gold shop?", s[3]);
+        Assert.Equal(4, GameRun.ReadSave(save).unit_inventory.Count);
+    }
+
+    [Fact]
     public void ReleaseRemovesTheHeroButNotTheLastOne()
     {
         string save = MakeSave(1000, 100, 30, "10:1:1", "5:1:4");
@@ -153,20 +167,6 @@ public class HeroTests
         Assert.Contains("The bag is full.", s[2]);
         Assert.Contains("Popup_UpgradeBag", s[3]);
         Assert.Equal(2, GameRun.ReadSave(save).unit_inventory.Count);
-    }
-
-    [Fact]
-    public void EvolutionNeedsMaxLevelAStarBelowFiveAndGold()
-    {
-        string save = MakeSave(500, 100, 30, "9:1:1", "50:5:4", "10:1:7", "20:2:2");
-        string[] s = Play(save, "btn_hero", "click item_3/btn_select", "click go_evolution", "show", "click btn_ok",
-            "click item_2/btn_select", "click go_evolution", "show", "click btn_ok", "click item_0/btn_select", "click go_evolution", "show",
-            "click Popup_TeamFormation/btn_close", "click item_1/btn_select", "click go_evolution", "click Unit_0/btn_select", "click btn_evolution", "show");
-        Assert.Contains("max level before evolving", s[0]);
-        Assert.Contains("already has the most stars", s[1]);
-        Assert.Contains("go_empty [shown]", s[2]);
-        Assert.Contains("Not enough gold. Open the gold shop?", s[3]);
-        Assert.Equal(4, GameRun.ReadSave(save).unit_inventory.Count);
     }
 
     [Fact]

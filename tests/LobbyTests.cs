@@ -140,7 +140,7 @@ public class LobbyTests
             "click btn_option", "click btn_language", "click btn_donate", "show");
         Assert.Equal(4, Regex.Matches(s[0], "\"OFF\"").Count);
         Assert.Contains("\"[JA] Do you want to quit the game?\"", s[1]);
-        Assert.Contains("[mail] [[JA] Tower Heroes]", s[2]);
+        Assert.Contains("[mail] [[JA] Idle Tower RPG]", s[2]);
         UserData data = GameRun.ReadSave(save);
         Assert.False(data.is_high_quaility);
         Assert.False(data.is_vibration);

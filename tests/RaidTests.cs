@@ -86,6 +86,18 @@ public class RaidTests
     }
 
     [Fact]
+    public void ResetIsRefusedWithTooFewGems()
+    {
+        string save = Save(d => { d.gem = 5; d.raid_remain_time = 1000; d.raid_hp = 2500; });
+        string[] s = Play(save, "click btn_raid_reset", "click btn_reset", "show");
+        Assert.Contains("Not enough gems. Open the gem shop?", s[0]);
+        Assert.Contains("lb_raid_hp \"2,500 / 6,000\"", s[0]);
+        UserData d = GameRun.ReadSave(save);
+        Assert.Equal(5, (int)d.gem);
+        Assert.Equal(2500L, (long)d.raid_hp);
+    }
+
+    [Fact]
     public void FightStartsFromStoredHpAfterTheCountdownPausesAndSpeedsUp()
     {
         string save = Save(d => { WeakTeam(d); d.raid_index = 2; d.raid_hp = 4000; d.raid_remain_time = 1000; });
@@ -106,13 +118,15 @@ public class RaidTests
     {
         string save = Save();
         string[] s = Play(save, "click Menu_Raid/btn_raid", "wait 6", "show", "--",
-            "click Popup_PickEquipments/btn_close", "click Popup_RaidResult/btn_close", "wait 2", "show");
+            "click Popup_PickEquipments/btn_close", "click Popup_RaidResult/btn_close", "wait 2", "show",
+            "click btn_ok", "click Menu_Raid/btn_back", "wait 1", "click btn_achievement");
         Assert.Contains("lb_hp \"0 / 6,000\"", s[0]);
         Assert.Contains("lb_reward_gold \"2,000G\"", s[0]);
         Assert.Contains("Popup_PickEquipments", s[0]);
         Assert.Contains("lb_raid_stage \"BOSS L. 2\"", s[1]);
         Assert.Contains("lb_raid_hp \"8,000 / 8,000\"", s[1]);
         Assert.Contains("lb_gold \"3,000\"", s[1]);
+        Assert.Contains("Achievements:\na15: 100%", s[1].Replace("\r", ""));   // the world-boss kill, on the main menu's button
         UserData d = GameRun.ReadSave(save);
         Assert.Equal(2, (int)d.raid_index);
         Assert.Equal(8000L, (long)d.raid_hp);
@@ -160,17 +174,5 @@ public class RaidTests
         Assert.Contains(notice, s[0]);
         Assert.DoesNotContain("RaidManager", s[0]);
         Assert.Equal(keys, (int)GameRun.ReadSave(save).key);
-    }
-
-    [Fact]
-    public void ResetIsRefusedWithTooFewGems()
-    {
-        string save = Save(d => { d.gem = 5; d.raid_remain_time = 1000; d.raid_hp = 2500; });
-        string[] s = Play(save, "click btn_raid_reset", "click btn_reset", "show");
-        Assert.Contains("Not enough gems. Open the gem shop?", s[0]);
-        Assert.Contains("lb_raid_hp \"2,500 / 6,000\"", s[0]);
-        UserData d = GameRun.ReadSave(save);
-        Assert.Equal(5, (int)d.gem);
-        Assert.Equal(2500L, (long)d.raid_hp);
     }
 }

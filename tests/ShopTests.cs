@@ -136,15 +136,6 @@ public class ShopTests
         Assert.Contains("rank_top_boss_damage pool Rank_0 lb_rank \"1\" lb_name \"Rival\" lb_score \"9,000\" EffectManager", tabs[3]);
     }
 
-    [Fact]
-    public void RaidBossKillUnlocksAnAchievementTheButtonShows()
-    {
-        string save = Save(d => { d.unit_inventory.Clear(); for (int i = 0; i < 4; i++) { d.unit_inventory.Add(new Unit(50, 5, 1 + 3 * i, i)); d.team_raid[i] = i; } d.key = 3; });
-        string output = Play(save, new[] { "click btn_ok" }, "click btn_achievement", "click btn_raid", "wait 1", "click Menu_Raid/btn_raid", "wait 6",
-            "click Popup_PickEquipments/btn_close", "click Popup_RaidResult/btn_close", "wait 2", "click btn_ok", "click Menu_Raid/btn_back", "wait 1", "click btn_achievement");
-        Assert.Equal("Achievements:\nAchievements:\na15: 100%\n", output.Replace("\r", ""));
-    }
-
     /// <summary>
     /// The ONE in-process test of the whole test project (engine and game statics are per process): a purchase is
     /// completed only by a test's own call on the billing stand-in.

@@ -111,6 +111,21 @@ public class TowerTests
     }
 
     [Fact]
+    public void HundredthFloorPaysAKeyAndFloorAchievementsUnlock()
+    {
+        string save = MakeSave(100, 4, 8, StrongTeam);
+        List<string> c = Enter(7);
+        c.AddRange(Climb(205));
+        c.AddRange(new[] { "click btn_pause", "click btn_exit", "wait 3", "click btn_ok", "click btn_back", "wait 2", "click btn_achievement" });
+        string output = Play(save, c);
+        UserData d = GameRun.ReadSave(save);
+        Assert.True(d.best_floor > 100);
+        Assert.Equal(2, (int)d.key);
+        Assert.Contains("a1: 100%", output);   // 10th floor
+        Assert.Contains("a2: 100%", output);   // 100th floor
+    }
+
+    [Fact]
     public void FullMeterOpensBlessingWhoseUpRaisesTheStatAndResumes()
     {
         string save = MakeSave(100, 3, 2, "5:2:1", "5:2:4", "5:2:7");
@@ -168,20 +183,5 @@ public class TowerTests
         UserData d = GameRun.ReadSave(save);
         Assert.True(d.best_floor >= 3 && d.gold > 1000 && d.stats_totalgold == d.gold - 1000);
         Assert.True(d.mission_list.Count > 0);
-    }
-
-    [Fact]
-    public void HundredthFloorPaysAKeyAndFloorAchievementsUnlock()
-    {
-        string save = MakeSave(100, 4, 8, StrongTeam);
-        List<string> c = Enter(7);
-        c.AddRange(Climb(205));
-        c.AddRange(new[] { "click btn_pause", "click btn_exit", "wait 3", "click btn_ok", "click btn_back", "wait 2", "click btn_achievement" });
-        string output = Play(save, c);
-        UserData d = GameRun.ReadSave(save);
-        Assert.True(d.best_floor > 100);
-        Assert.Equal(2, (int)d.key);
-        Assert.Contains("a1: 100%", output);   // 10th floor
-        Assert.Contains("a2: 100%", output);   // 100th floor
     }
 }

@@ -1,7 +1,6 @@
 // Stands in for the store/billing and device glue (in-app billing, market, mail, local notifications):
-// purchases answer unpaid; market, mail and notifications are recorded and printed, not sent.
+// purchases answer unpaid; market, mail and notifications are printed, not sent.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class Kiwi_Common : MonoBehaviour
@@ -20,13 +19,6 @@ public class Kiwi_Common : MonoBehaviour
 	// Inspector values (the scene table sets them).
 	public int client_version;
 	public string bundleIdentifier;
-
-	// What was asked of the device, in order.
-	public List<(string subject, string body)> mails = new List<(string subject, string body)>();
-	public List<string> markets = new List<string>();
-	public List<(string title, string message, int seconds)> notifications = new List<(string title, string message, int seconds)>();
-	public int notification_cancel_count;
-	public List<string> purchases = new List<string>();
 
 	bool is_inapp_connected;
 
@@ -50,11 +42,10 @@ public class Kiwi_Common : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Recorded and left unpaid: no PurchaseItemResult is sent.
+	/// Left unpaid: no PurchaseItemResult is sent.
 	/// </summary>
 	void PurchaseItem(string sku)
 	{
-		purchases.Add(sku);
 		Console.WriteLine("[billing] purchase " + sku + ": unpaid");
 	}
 
@@ -74,29 +65,21 @@ public class Kiwi_Common : MonoBehaviour
 
 	public void OpenMarket()
 	{
-		markets.Add(bundleIdentifier);
 		Console.WriteLine("[market] " + bundleIdentifier);
 	}
 
 	public void SendMail(string subject, string body)
 	{
-		mails.Add((subject, body));
 		Console.WriteLine("[mail] " + subject + ": " + body);
 	}
 
 	public void ScheduleLocalNotification(string title, string message, int seconds)
 	{
-		notifications.Add((title, message, seconds));
 		Console.WriteLine("[notification] in " + seconds + " s: " + title + ": " + message);
 	}
 
-	/// <summary>
-	/// Drops the scheduled notifications.
-	/// </summary>
 	public void CancelAllLocalNotifications()
 	{
-		notifications.Clear();
-		notification_cancel_count++;
 		Console.WriteLine("[notification] cancel all");
 	}
 }

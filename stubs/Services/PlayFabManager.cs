@@ -78,10 +78,7 @@ public class PlayFabManager
 	public static Player GetLocalPlayer(Store store)
 	{
 		if (string.IsNullOrEmpty(store.LocalPlayFabId))
-		{
 			store.LocalPlayFabId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant();
-			Save(store);
-		}
 		Player player;
 		if (!store.Players.TryGetValue(store.LocalPlayFabId, out player))
 		{

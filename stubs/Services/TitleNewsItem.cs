@@ -3,7 +3,6 @@ using System;
 
 public class TitleNewsItem
 {
-	public string NewsId = string.Empty;
 	public string Title = string.Empty;
 	public string Body = string.Empty;
 	public DateTime Timestamp;

@@ -1,9 +1,7 @@
 // Stands in for Anti-Cheat Toolkit's CodeStage.AntiCheat.ObscuredTypes.ObscuredBool: a plain bool, nothing hidden.
-using System;
-
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-	public struct ObscuredBool : IEquatable<ObscuredBool>
+	public struct ObscuredBool
 	{
 		bool value;
 
@@ -20,21 +18,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator bool(ObscuredBool value)
 		{
 			return value.value;
-		}
-
-		public bool Equals(ObscuredBool other)
-		{
-			return value == other.value;
-		}
-
-		public override bool Equals(object obj)
-		{
-			return obj is ObscuredBool && Equals((ObscuredBool)obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return value.GetHashCode();
 		}
 
 		public override string ToString()

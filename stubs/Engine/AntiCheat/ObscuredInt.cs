@@ -1,9 +1,7 @@
 // Stands in for Anti-Cheat Toolkit's CodeStage.AntiCheat.ObscuredTypes.ObscuredInt: a plain int, nothing hidden.
-using System;
-
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-	public struct ObscuredInt : IFormattable, IEquatable<ObscuredInt>
+	public struct ObscuredInt
 	{
 		int value;
 
@@ -22,44 +20,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return value.value;
 		}
 
-		public static ObscuredInt operator ++(ObscuredInt input)
-		{
-			return new ObscuredInt(input.value + 1);
-		}
-
-		public static ObscuredInt operator --(ObscuredInt input)
-		{
-			return new ObscuredInt(input.value - 1);
-		}
-
-		public bool Equals(ObscuredInt other)
-		{
-			return value == other.value;
-		}
-
-		public override bool Equals(object obj)
-		{
-			return obj is ObscuredInt && Equals((ObscuredInt)obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return value.GetHashCode();
-		}
-
 		public override string ToString()
 		{
 			return value.ToString();
-		}
-
-		public string ToString(string format)
-		{
-			return value.ToString(format);
-		}
-
-		public string ToString(string format, IFormatProvider provider)
-		{
-			return value.ToString(format, provider);
 		}
 	}
 }

@@ -19,15 +19,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		{
 			PlayerPrefs.SetString(key, value);
 		}
-
-		public static int GetInt(string key)
-		{
-			return PlayerPrefs.GetInt(key);
-		}
-
-		public static void SetInt(string key, int value)
-		{
-			PlayerPrefs.SetInt(key, value);
-		}
 	}
 }

@@ -1,9 +1,7 @@
 // Stands in for Anti-Cheat Toolkit's CodeStage.AntiCheat.ObscuredTypes.ObscuredString: a plain string, compared by value.
-using System;
-
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-	public sealed class ObscuredString : IEquatable<ObscuredString>
+	public sealed class ObscuredString
 	{
 		string value;
 
@@ -43,14 +41,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return !(a == b);
 		}
 
-		public bool Equals(ObscuredString other)
-		{
-			return this == other;
-		}
-
 		public override bool Equals(object obj)
 		{
-			return Equals(obj as ObscuredString);
+			return this == obj as ObscuredString;
 		}
 
 		public override int GetHashCode()

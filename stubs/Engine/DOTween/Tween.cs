@@ -10,8 +10,6 @@ namespace DG.Tweening
 	/// </summary>
 	public enum Ease
 	{
-		Unset,
-		Linear,
 		OutQuad,
 		InElastic,
 	}
@@ -33,16 +31,13 @@ namespace DG.Tweening
 		}
 
 		/// <summary>
-		/// Moves on by time; true once the tween has reached its end (end value set, not yet reported).
+		/// Moves on by time; true once the tween has reached its end (for the runner to Complete it).
 		/// </summary>
 		internal bool Advance(float deltaTime)
 		{
 			elapsed += deltaTime;
 			if (elapsed >= duration)
-			{
-				Apply(1f);
 				return true;
-			}
 			Apply(elapsed / duration);
 			return false;
 		}
@@ -55,7 +50,6 @@ namespace DG.Tweening
 			if (isComplete)
 				return;
 			isComplete = true;
-			elapsed = duration;
 			Apply(1f);
 			if (onComplete != null)
 				onComplete();

@@ -2,17 +2,6 @@
 // Game Center reports it.
 public class GK_Player
 {
-	string mId;
-	string mAlias;
-
-	public GK_Player(string id, string alias)
-	{
-		mId = id;
-		mAlias = alias;
-	}
-
-	public string Id { get { return mId; } }
-	public string Alias { get { return mAlias; } }
 }
 
 public class GameCenterManager
@@ -24,10 +13,9 @@ public class GameCenterManager
 	{
 		get
 		{
-			UM_PlayerTemplate um = UM_GameServiceManager.Instance.Player;
-			if (um == null)
+			if (UM_GameServiceManager.Instance.Player == null)
 				return null;
-			return new GK_Player(um.PlayerId, um.Name);
+			return new GK_Player();
 		}
 	}
 }

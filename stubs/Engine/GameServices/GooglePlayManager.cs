@@ -6,37 +6,22 @@ public enum GPAchievementState
 {
 	STATE_UNLOCKED,
 	STATE_REVEALED,
-	STATE_HIDDEN,
 }
 
 public class GPAchievement
 {
-	string mId;
 	GPAchievementState mState;
 
-	public GPAchievement(string id, GPAchievementState state)
+	public GPAchievement(GPAchievementState state)
 	{
-		mId = id;
 		mState = state;
 	}
 
-	public string Id { get { return mId; } }
 	public GPAchievementState State { get { return mState; } }
 }
 
 public class GooglePlayerTemplate
 {
-	string mId;
-	string mName;
-
-	public GooglePlayerTemplate(string id, string name)
-	{
-		mId = id;
-		mName = name;
-	}
-
-	public string playerId { get { return mId; } }
-	public string name { get { return mName; } }
 }
 
 public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
@@ -49,11 +34,8 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 		get
 		{
 			List<GPAchievement> list = new List<GPAchievement>();
-			foreach (KeyValuePair<string, float> pair in UM_GameServiceManager.Instance.LoadAchievements())
-			{
-				GPAchievementState state = pair.Value >= 100f ? GPAchievementState.STATE_UNLOCKED : GPAchievementState.STATE_REVEALED;
-				list.Add(new GPAchievement(pair.Key, state));
-			}
+			foreach (float progress in UM_GameServiceManager.Instance.LoadAchievements().Values)
+				list.Add(new GPAchievement(progress >= 100f ? GPAchievementState.STATE_UNLOCKED : GPAchievementState.STATE_REVEALED));
 			return list;
 		}
 	}
@@ -65,10 +47,9 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 	{
 		get
 		{
-			UM_PlayerTemplate um = UM_GameServiceManager.Instance.Player;
-			if (um == null)
+			if (UM_GameServiceManager.Instance.Player == null)
 				return null;
-			return new GooglePlayerTemplate(um.PlayerId, um.Name);
+			return new GooglePlayerTemplate();
 		}
 	}
 }

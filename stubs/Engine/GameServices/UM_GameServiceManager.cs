@@ -8,9 +8,7 @@ using UnityEngine;
 public enum UM_ConnectionState
 {
 	UNDEFINED,
-	CONNECTING,
 	CONNECTED,
-	DISCONNECTED,
 }
 
 public class UM_Result
@@ -23,21 +21,17 @@ public class UM_Result
 	}
 
 	public bool IsSucceeded { get { return mIsSucceeded; } }
-	public bool IsFailed { get { return !mIsSucceeded; } }
 }
 
 public class UM_PlayerTemplate
 {
-	string mId;
 	string mName;
 
-	public UM_PlayerTemplate(string id, string name)
+	public UM_PlayerTemplate(string name)
 	{
-		mId = id;
 		mName = name;
 	}
 
-	public string PlayerId { get { return mId; } }
 	public string Name { get { return mName; } }
 }
 
@@ -67,7 +61,7 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
 		if (mState == UM_ConnectionState.CONNECTED)
 			return;
 		mState = UM_ConnectionState.CONNECTED;
-		mPlayer = new UM_PlayerTemplate("local", "Player");
+		mPlayer = new UM_PlayerTemplate("Player");
 		if (OnPlayerConnected != null)
 			OnPlayerConnected();
 	}

@@ -5,13 +5,8 @@ namespace JsonFx.Json
 {
 	public class JsonReader
 	{
-		/// <summary>
-		/// Empty text gives the default value, as JsonFx does, instead of an error.
-		/// </summary>
 		public static T Deserialize<T>(string value)
 		{
-			if (string.IsNullOrEmpty(value))
-				return default(T);
 			return JsonSerializer.Deserialize<T>(value, JsonSettings.Options);
 		}
 	}

@@ -22,9 +22,6 @@ namespace JsonFx.Json
 			options.NumberHandling = JsonNumberHandling.AllowReadingFromString | JsonNumberHandling.AllowNamedFloatingPointLiterals;
 			options.Converters.Add(new ObscuredIntConverter());
 			options.Converters.Add(new ObscuredLongConverter());
-			options.Converters.Add(new ObscuredFloatConverter());
-			options.Converters.Add(new ObscuredBoolConverter());
-			options.Converters.Add(new ObscuredStringConverter());
 			return options;
 		}
 	}
@@ -52,45 +49,6 @@ namespace JsonFx.Json
 		public override void Write(Utf8JsonWriter writer, ObscuredLong value, JsonSerializerOptions options)
 		{
 			writer.WriteNumberValue((long)value);
-		}
-	}
-
-	class ObscuredFloatConverter : JsonConverter<ObscuredFloat>
-	{
-		public override ObscuredFloat Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
-		{
-			return JsonSerializer.Deserialize<float>(ref reader, options);
-		}
-
-		public override void Write(Utf8JsonWriter writer, ObscuredFloat value, JsonSerializerOptions options)
-		{
-			JsonSerializer.Serialize<float>(writer, value, options);
-		}
-	}
-
-	class ObscuredBoolConverter : JsonConverter<ObscuredBool>
-	{
-		public override ObscuredBool Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
-		{
-			return JsonSerializer.Deserialize<bool>(ref reader, options);
-		}
-
-		public override void Write(Utf8JsonWriter writer, ObscuredBool value, JsonSerializerOptions options)
-		{
-			writer.WriteBooleanValue((bool)value);
-		}
-	}
-
-	class ObscuredStringConverter : JsonConverter<ObscuredString>
-	{
-		public override ObscuredString Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
-		{
-			return reader.GetString();
-		}
-
-		public override void Write(Utf8JsonWriter writer, ObscuredString value, JsonSerializerOptions options)
-		{
-			writer.WriteStringValue((string)value);
 		}
 	}
 }

@@ -7,8 +7,6 @@ namespace JsonFx.Json
 	{
 		public static string Serialize(object value)
 		{
-			if (value == null)
-				return "null";
 			return JsonSerializer.Serialize(value, value.GetType(), JsonSettings.Options);
 		}
 	}

@@ -23,14 +23,9 @@ public class ActiveAnimation : MonoBehaviour
 		EventDelegate.Execute(finished);
 	}
 
-	/// <summary>
-	/// Every direction plays the clip forward: there is nothing to see of a reversed one.
-	/// </summary>
 	public static ActiveAnimation Play(Animation anim, Direction playDirection)
 	{
-		ActiveAnimation aa = anim.GetComponent<ActiveAnimation>();
-		if (aa == null)
-			aa = anim.gameObject.AddComponent<ActiveAnimation>();
+		ActiveAnimation aa = NGUITools.AddMissingComponent<ActiveAnimation>(anim.gameObject);
 		aa.mAnim = anim;
 		aa.onFinished.Clear();
 		anim.Play();

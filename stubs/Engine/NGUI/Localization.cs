@@ -1,17 +1,11 @@
 // Stands in for NGUI's Localization: texts read from CSV (KEY, then one column per language) and looked up in the
 // current language.
-using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
 public static class Localization
 {
-	/// <summary>
-	/// Raised whenever the language is set, so localized labels refresh.
-	/// </summary>
-	public static event Action onLocalize;
-
 	/// <summary>
 	/// Language name -> key -> text.
 	/// </summary>
@@ -30,12 +24,7 @@ public static class Localization
 				return mLanguageNames[0];
 			return mLanguage;
 		}
-		set
-		{
-			mLanguage = value;
-			if (onLocalize != null)
-				onLocalize();
-		}
+		set { mLanguage = value; }
 	}
 
 	/// <summary>
@@ -53,18 +42,13 @@ public static class Localization
 
 	/// <summary>
 	/// Reads a CSV whose first row is the header (KEY, then language names) and each later row a key with its
-	/// text per language. Without merge the texts loaded before are dropped first.
+	/// text per language, added to the texts loaded before.
 	/// </summary>
-	public static bool LoadCSV(TextAsset asset, bool merge)
+	public static void LoadCSV(TextAsset asset, bool merge)
 	{
 		List<List<string>> rows = ReadCSV(asset.text);
 		if (rows.Count == 0)
-			return false;
-		if (!merge)
-		{
-			mLanguages.Clear();
-			mLanguageNames.Clear();
-		}
+			return;
 
 		List<string> header = rows[0];
 		for (int c = 1; c < header.Count; c++)
@@ -90,7 +74,6 @@ public static class Localization
 				mLanguages[name][key] = row[c];
 			}
 		}
-		return true;
 	}
 
 	/// <summary>

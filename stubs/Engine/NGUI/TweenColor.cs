@@ -29,7 +29,7 @@ public class TweenColor : MonoBehaviour
 
 	void Update()
 	{
-		mFactor += duration > 0f ? Time.deltaTime / duration : 1f;
+		mFactor += Time.deltaTime / duration;
 		if (mFactor < 1f)
 		{
 			value = Lerp(from, to, mFactor);
@@ -46,24 +46,15 @@ public class TweenColor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts (or restarts) the object's colour tween from its current colour. A duration of 0 or less sets
-	/// the colour at once without calling onFinished, as NGUI does.
+	/// Starts (or restarts) the object's colour tween from its current colour.
 	/// </summary>
 	public static TweenColor Begin(GameObject go, float duration, Color color)
 	{
-		TweenColor comp = go.GetComponent<TweenColor>();
-		if (comp == null)
-			comp = go.AddComponent<TweenColor>();
+		TweenColor comp = NGUITools.AddMissingComponent<TweenColor>(go);
 		comp.from = comp.value;
 		comp.to = color;
 		comp.duration = duration;
 		comp.mFactor = 0f;
-		if (duration <= 0f)
-		{
-			comp.value = color;
-			comp.enabled = false;
-			return comp;
-		}
 		comp.enabled = true;
 		return comp;
 	}

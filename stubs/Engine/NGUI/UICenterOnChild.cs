@@ -1,4 +1,4 @@
-// Stands in for NGUI's UICenterOnChild: keeps the centred child and calls onCenter then onFinished when centring.
+// Stands in for NGUI's UICenterOnChild: centring on a child calls onCenter with it, then onFinished.
 using System;
 using UnityEngine;
 
@@ -9,15 +9,10 @@ public class UICenterOnChild : MonoBehaviour
 	public OnCenterCallback onCenter;
 	public Action onFinished;
 
-	GameObject mCenteredObject;
-
-	public GameObject centeredObject { get { return mCenteredObject; } }
-
 	public void CenterOn(Transform target)
 	{
-		mCenteredObject = target.gameObject;
 		if (onCenter != null)
-			onCenter(mCenteredObject);
+			onCenter(target.gameObject);
 		if (onFinished != null)
 			onFinished();
 	}

@@ -18,9 +18,6 @@ public class UIEventListener : MonoBehaviour
 	/// </summary>
 	public static UIEventListener Get(GameObject go)
 	{
-		UIEventListener listener = go.GetComponent<UIEventListener>();
-		if (listener == null)
-			listener = go.AddComponent<UIEventListener>();
-		return listener;
+		return NGUITools.AddMissingComponent<UIEventListener>(go);
 	}
 }
