@@ -181,19 +181,23 @@ public class LobbyTests
     public void BackClosesNewestPopupThenMenuThenAsksToQuit()
     {
         string save = Save(d => { d.gold = 12345; d.video_time = 600; });
-        string[] s = Play(save, "click btn_option", "click btn_language", "back", "show", "back", "click btn_hero", "wait 1", "back", "wait 1", "show",
+        string[] s = Play(save, "click btn_option", "click btn_language", "back", "show", "back", "click btn_hero", "wait 1", "show", "back", "wait 1", "show",
             "back", "show", "click btn_no", "show", "back", "click btn_yes");
         Assert.Contains("lb_gold \"12,345\"", s[0]);
         Assert.Contains("Popup_Option", s[0]);
         Assert.DoesNotContain("Popup_Language", s[0]);
-        Assert.DoesNotContain("Popup_", s[1]);
-        Assert.Contains("Menu_Main", s[1]);
-        Assert.Contains("[notification] in", s[2]);
-        Assert.Contains("\"Do you want to quit the game?\"", s[2]);
+        // The hero menu brings its background; back fades to the main menu and its background.
+        Assert.Contains("Menu_Hero", s[1]);
+        Assert.Contains("[sprite L_HERO]", s[1]);
+        Assert.DoesNotContain("Popup_", s[2]);
+        Assert.Contains("Menu_Main", s[2]);
+        Assert.Contains("[sprite L_MAIN]", s[2]);
+        Assert.Contains("[notification] in", s[3]);
+        Assert.Contains("\"Do you want to quit the game?\"", s[3]);
         // No: the question goes, the game stays, CancelQuit drops the notifications.
-        Assert.Contains("[notification] cancel all", s[3]);
-        Assert.DoesNotContain("quit the game", s[3]);
-        Assert.Contains("Menu_Main", s[3]);
+        Assert.Contains("[notification] cancel all", s[4]);
+        Assert.DoesNotContain("quit the game", s[4]);
+        Assert.Contains("Menu_Main", s[4]);
         Assert.True(GameRun.ReadSave(save).quit_time > 0);
     }
 }
