@@ -8,4 +8,9 @@ public class DailyBonusTable
     public ObscuredInt Index;
     public string Kind;
     public ObscuredInt Count;
+
+    public Reward.KIND GetRewardKind()
+    {
+        return (Reward.KIND)System.Enum.Parse(typeof(Reward.KIND), Kind);
+    }
 }

@@ -53,7 +53,7 @@ public class PopupDailyBonus : PopupBase
 		else
 		{
 			lb_day.text = string.Format ("DAY {0}", day);
-			lb_reward.text = string.Format ("{0} x{1}", GetRewardKind (daily_table), Defines.ReplacePrice ((int)daily_table.Count));
+			lb_reward.text = string.Format ("{0} x{1}", daily_table.GetRewardKind (), Defines.ReplacePrice ((int)daily_table.Count));
 		}
 
 		UpdateRemainTime ();
@@ -84,19 +84,8 @@ public class PopupDailyBonus : PopupBase
 		if (LobbyConfig.IsActiveDailyBonus () == false)
 			return;
 
-		Reward reward = new Reward (GetRewardKind (daily_table), (int)daily_table.Count);
-		switch (reward.kind)
-		{
-		case Reward.KIND.GOLD:
-			UserData.Instance.gold += reward.reward_count;
-			break;
-		case Reward.KIND.GEM:
-			UserData.Instance.gem += reward.reward_count;
-			break;
-		case Reward.KIND.KEY:
-			UserData.Instance.key += reward.reward_count;
-			break;
-		}
+		Reward reward = new Reward (daily_table.GetRewardKind (), (int)daily_table.Count);
+		UserData.Instance.AddReward (reward);
 
 		// The next claim waits 24 hours of total_time from now.
 		UserData.Instance.daily_get_day += 1;
@@ -105,10 +94,5 @@ public class PopupDailyBonus : PopupBase
 
 		ClosePopup ();
 		EventManager.Broadcast (LobbyManager.EVENT.REWARD, reward);
-	}
-
-	Reward.KIND GetRewardKind (DailyBonusTable table)
-	{
-		return (Reward.KIND)Enum.Parse (typeof (Reward.KIND), table.Kind);
 	}
 }

@@ -72,18 +72,7 @@ public class PopupMission : PopupBase
 			return;
 
 		Reward reward = new Reward (item.mission_table.GetRewardKind (), (int)item.mission_table.Reward_Count);
-		switch (reward.kind)
-		{
-		case Reward.KIND.GOLD:
-			UserData.Instance.gold += reward.reward_count;
-			break;
-		case Reward.KIND.GEM:
-			UserData.Instance.gem += reward.reward_count;
-			break;
-		case Reward.KIND.KEY:
-			UserData.Instance.key += reward.reward_count;
-			break;
-		}
+		UserData.Instance.AddReward (reward);
 
 		mission.is_reward = true;
 		UserData.Instance.Save ("MissionReward", true);

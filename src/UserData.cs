@@ -206,6 +206,25 @@ public class UserData
         return unique_count;
     }
 
+    /// <summary>
+    /// Credits the gold, gems or keys a reward gives.
+    /// </summary>
+    public void AddReward(Reward reward)
+    {
+        switch (reward.kind)
+        {
+            case Reward.KIND.GOLD:
+                gold += reward.reward_count;
+                break;
+            case Reward.KIND.GEM:
+                gem += reward.reward_count;
+                break;
+            case Reward.KIND.KEY:
+                key += reward.reward_count;
+                break;
+        }
+    }
+
     public void UploadScore(string leaderboard, int score)
     {
         PlayFabBase.Instance.RequestUpdatePlayerStatistics(new PlayFabPlayerStatistics(PlayFabBase.Instance.PlayFabId, leaderboard, score));
