@@ -67,6 +67,7 @@ public class PopupEvolution : PopupBase
 	public void SetUnit(UnitData unit1, UnitData unit2, UnitData new_unit)
 	{
 		this.new_unit = new_unit;
+		is_success = new_unit != null;
 
 		go_pos1.gameObject.SetActive (true);
 		go_pos2.gameObject.SetActive (true);

@@ -82,14 +82,17 @@ public class HeroTests
         string save = MakeSave(5000, 100, 30, "10:1:1", "5:1:4", "20:2:7");
         string[] s = Play(save, "btn_hero", "click item_2/btn_select", "click go_evolution", "show", "click Unit_0/btn_select", "show",
             "click btn_evolution", "wait 3.5", "show", "click Popup_Evolution/btn_ok", "show",
-            "click btn_evolution", "wait 3.5", "show", "click Popup_Evolution/btn_ok", "wait 0.5", "show");
+            "click btn_evolution", "wait 1.2", "show", "click Popup_Evolution/btn_ok", "wait 0.5", "show");
         Assert.Contains("Unit_0", s[0]);
         Assert.DoesNotContain("Unit_1", s[0]);
         Assert.Contains("lb_chance \"70%\"", s[1]);
         Assert.Contains("go_fail [shown]", s[2]);
         Assert.Contains("Popup_EvolutionHero", s[3]);
-        Assert.Contains("go_success [shown]", s[4]);
+        // OK pressed as soon as it shows, before the merge move ends, still counts the success.
+        Assert.Contains("Popup_Evolution\n      btn_ok [button]", s[4]);
+        Assert.DoesNotContain("go_success [shown]", s[4]);
         Assert.Contains("go_slot_empty [shown]", s[5]);
+        Assert.DoesNotContain("Popup_EvolutionHero", s[5]);
         UserData d = GameRun.ReadSave(save);
         Assert.Equal(3000, (long)d.gold);
         Assert.Equal(new[] { 2, 2 }, d.unit_inventory.Select(u => u.star));
