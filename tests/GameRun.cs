@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 /// <summary>Runs the start (the game's own process) on a save folder with typed commands and returns what it printed.</summary>
 public static class GameRun
@@ -42,6 +43,12 @@ public static class GameRun
     }
 
     public static string LastErrors = "";
+
+    /// <summary>The achievement screen: all 20 of the game's achievements, the given ones unlocked (100%), the rest 0%.</summary>
+    public static string Achievements(params int[] unlocked)
+    {
+        return "Achievements:\n" + string.Concat(Enumerable.Range(1, 20).Select(i => "a" + i + ": " + (unlocked.Contains(i) ? 100 : 0) + "%\n"));
+    }
 
     /// <summary>Reads the save the game left: the user data under the save key.</summary>
     public static UserData ReadSave(string save)

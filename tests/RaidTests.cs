@@ -126,7 +126,7 @@ public class RaidTests
         Assert.Contains("lb_raid_stage \"BOSS L. 2\"", s[1]);
         Assert.Contains("lb_raid_hp \"8,000 / 8,000\"", s[1]);
         Assert.Contains("lb_gold \"3,000\"", s[1]);
-        Assert.Contains("Achievements:\na15: 100%", s[1].Replace("\r", ""));   // the world-boss kill, on the main menu's button
+        Assert.Contains(GameRun.Achievements(15), s[1].Replace("\r", ""));   // the world-boss kill, on the main menu's button
         UserData d = GameRun.ReadSave(save);
         Assert.Equal(2, (int)d.raid_index);
         Assert.Equal(8000L, (long)d.raid_hp);

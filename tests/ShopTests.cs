@@ -155,7 +155,7 @@ public class ShopTests
         Assert.True(Kiwi_Platform.Instance.IsLogin);
         Kiwi_Platform.Instance.UpdateAchievements(Kiwi_Platform.ACHIEVEMENT_KIND.achievement_10_floor_arrival);
         Kiwi_Platform.Instance.LoadAchievements();
-        Assert.Equal((1, 1), (Kiwi_Platform.Instance.achievement_complete, Kiwi_Platform.Instance.achievement_total));
+        Assert.Equal((1, 20), (Kiwi_Platform.Instance.achievement_complete, Kiwi_Platform.Instance.achievement_total));
 
         Kiwi_Common.Instance.CompletePurchase("unknown_sku");
         Kiwi_Common.Instance.CompletePurchase("gem_3");

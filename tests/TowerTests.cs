@@ -121,8 +121,7 @@ public class TowerTests
         UserData d = GameRun.ReadSave(save);
         Assert.True(d.best_floor > 100);
         Assert.Equal(2, (int)d.key);
-        Assert.Contains("a1: 100%", output);   // 10th floor
-        Assert.Contains("a2: 100%", output);   // 100th floor
+        Assert.Contains(GameRun.Achievements(1, 2), output);   // 10th and 100th floor
     }
 
     [Fact]

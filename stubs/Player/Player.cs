@@ -11,6 +11,9 @@ public static class Settings
 {
     /// <summary>The build's bundle id (player settings); the title scene compares it with Kiwi_Common's.</summary>
     public const string BundleIdentifier = "com.example.idlerpg";
+
+    /// <summary>The achievement ids configured for the game on the game service (Kiwi_Platform maps its kinds to them).</summary>
+    public static readonly string[] AchievementIds = { "a1", "a2", "a3", "a4", "a5", "a6", "a7", "a8", "a9", "a10", "a11", "a12", "a13", "a14", "a15", "a16", "a17", "a18", "a19", "a20" };
 }
 
 public static class Player
@@ -32,6 +35,7 @@ public static class Player
     {
         output = writer;
         Application.bundleIdentifier = Settings.BundleIdentifier;
+        UM_GameServiceManager.AchievementIds = Settings.AchievementIds;
         SceneManager.builder = SceneLoader.Build;
         SceneManager.LoadScene("SceneSplash");
         Frames(2);

@@ -27,15 +27,15 @@ public class GooglePlayerTemplate
 public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 {
 	/// <summary>
-	/// Every stored achievement: unlocked at 100 progress, revealed below.
+	/// Every configured achievement: unlocked at 100 progress, revealed below.
 	/// </summary>
 	public List<GPAchievement> Achievements
 	{
 		get
 		{
 			List<GPAchievement> list = new List<GPAchievement>();
-			foreach (float progress in UM_GameServiceManager.Instance.LoadAchievements().Values)
-				list.Add(new GPAchievement(progress >= 100f ? GPAchievementState.STATE_UNLOCKED : GPAchievementState.STATE_REVEALED));
+			foreach (string id in UM_GameServiceManager.AchievementIds)
+				list.Add(new GPAchievement(UM_GameServiceManager.Instance.GetAchievementProgress(id) >= 100f ? GPAchievementState.STATE_UNLOCKED : GPAchievementState.STATE_REVEALED));
 			return list;
 		}
 	}

@@ -1,5 +1,6 @@
 // Stands in for Stan's Assets Ultimate Mobile's UM_GameServiceManager (with UM_ConnectionState, UM_Result and
-// UM_PlayerTemplate): connects a local player at once and keeps achievement progress (0..100) in PlayerPrefs.
+// UM_PlayerTemplate): connects a local player at once, lists the achievements configured for the game (handed in
+// by the start) and keeps their progress (0..100) in PlayerPrefs.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -41,6 +42,11 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
 	/// PlayerPrefs key of the achievement store: JSON of id -> progress.
 	/// </summary>
 	public const string ACHIEVEMENTS_KEY = "UM_Achievements";
+
+	/// <summary>
+	/// The achievement ids configured for the game on the service.
+	/// </summary>
+	public static string[] AchievementIds = new string[0];
 
 	public static Action<UM_Result> ActionAchievementsInfoLoaded;
 	public static Action OnPlayerConnected;
@@ -88,13 +94,13 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
 	}
 
 	/// <summary>
-	/// There is no achievement screen: the achievements are printed, one "id: progress%" a line.
+	/// There is no achievement screen: every configured achievement is printed, one "id: progress%" a line.
 	/// </summary>
 	public void ShowAchievementsUI()
 	{
 		Console.WriteLine("Achievements:");
-		foreach (KeyValuePair<string, float> pair in LoadAchievements())
-			Console.WriteLine("{0}: {1}%", pair.Key, pair.Value);
+		foreach (string id in AchievementIds)
+			Console.WriteLine("{0}: {1}%", id, GetAchievementProgress(id));
 	}
 
 	public void ResetAchievements()
