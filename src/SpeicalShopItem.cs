@@ -3,5 +3,4 @@
 /// </summary>
 public class SpeicalShopItem
 {
-    public string sku = string.Empty;
 }

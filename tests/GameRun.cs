@@ -42,7 +42,8 @@ public static class GameRun
         }
     }
 
-    public static string LastErrors = "";
+    /// <summary>What the last run on this thread printed to standard error (test classes run in parallel, each on its own thread).</summary>
+    [ThreadStatic] public static string LastErrors;
 
     /// <summary>The achievement screen: all 20 of the game's achievements, the given ones unlocked (100%), the rest 0%.</summary>
     public static string Achievements(params int[] unlocked)

@@ -41,6 +41,7 @@ public class HeroTests
 
     static void InOrder(string screen, params string[] parts)
     {
+        Assert.Contains(parts[0], screen);
         for (int i = 1; i < parts.Length; i++)
             Assert.True(screen.IndexOf(parts[i - 1]) < screen.IndexOf(parts[i]), parts[i - 1] + " before " + parts[i]);
     }

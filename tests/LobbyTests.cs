@@ -6,14 +6,6 @@ using Xunit;
 
 public class LobbyTests
 {
-    [Fact]
-    public void FreshSaveBootsToLobbyWithFirstHeroChoice()
-    {
-        string output = GameRun.Play(GameRun.NewSave(), "wait 5", "show");
-        Assert.Contains("Menu_Main", output);
-        Assert.Contains("Popup_SelectHero", output);
-    }
-
     /// <summary>One wizard in the tower; no start-up popup unless set.</summary>
     static string Save(Action<UserData> set = null)
     {

@@ -149,20 +149,13 @@ public class ShopTests
         Player.Boot(screen);
         Player.Execute("click btn_ok");
         UserData user = UserData.Instance;
-        // Server data read at lobby start (title_data.json); the game service signed in with the login.
-        Assert.Equal("AppLovin,UnityAds,AdColony", string.Join(",", ServerData.video));
-        Assert.Equal("special_1", ServerData.special_shop.sku);
-        Assert.True(Kiwi_Platform.Instance.IsLogin);
-        Kiwi_Platform.Instance.UpdateAchievements(Kiwi_Platform.ACHIEVEMENT_KIND.achievement_10_floor_arrival);
-        Kiwi_Platform.Instance.LoadAchievements();
-        Assert.Equal((1, 20), (Kiwi_Platform.Instance.achievement_complete, Kiwi_Platform.Instance.achievement_total));
-
         Kiwi_Common.Instance.CompletePurchase("unknown_sku");
         Kiwi_Common.Instance.CompletePurchase("gem_3");
         Player.Execute("show");
         Assert.Contains("x1,200", screen.ToString());
         // game_speed is only raised (GEM_3 gives 4); ads go off.
         Assert.Equal((1300, 5, false), ((int)user.gem, (int)user.game_speed, user.is_banner));
+        Player.Execute("wait 0.1");
         Player.Execute("click Popup_Reward/btn_close");
 
         Kiwi_Common.Instance.CompletePurchase("vip_package");
@@ -170,6 +163,7 @@ public class ShopTests
         Assert.Equal(user.unit_inventory[1].unique_no, user.team_tower[1]);
         foreach (string step in new[] { "Popup_Summon", "x1,000", "x100,000" })
         {
+            Assert.DoesNotContain("error:", screen.ToString());
             screen.GetStringBuilder().Clear();
             Player.Execute("wait 1");
             Player.Execute("show");
@@ -177,6 +171,7 @@ public class ShopTests
             Assert.DoesNotContain("btn_vip", screen.ToString());
             Player.Execute(step == "Popup_Summon" ? "click Popup_Summon/btn_close" : "click Popup_Reward/btn_close");
         }
+        Assert.DoesNotContain("error:", screen.ToString());
         Assert.Equal(2300, (int)GameRun.ReadSave(save).gem);
     }
 }

@@ -6,11 +6,10 @@ namespace DG.Tweening
 	public delegate void TweenCallback();
 
 	/// <summary>
-	/// Stored by SetEase only; every tween moves linearly.
+	/// Taken by SetEase only; every tween moves linearly.
 	/// </summary>
 	public enum Ease
 	{
-		OutQuad,
 		InElastic,
 	}
 
@@ -19,7 +18,6 @@ namespace DG.Tweening
 		public Transform target;
 		public float duration;
 		public float elapsed;
-		public Ease ease = Ease.OutQuad;
 		public TweenCallback onComplete;
 		public bool isComplete;
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop (Unity engine): sends MonoBehaviour messages as Unity does, runs coroutines,
-// steps time one fixed frame at a time, destroys objects at the end of a frame and swaps scenes.
+// steps time one fixed frame at a time, and swaps scenes, destroying the old scene's objects.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -14,7 +14,6 @@ namespace UnityEngine
         public static bool quitRequested;
 
         internal static List<GameObject> roots = new List<GameObject>();
-        internal static List<Object> destroyQueue = new List<Object>();
         static List<Behaviour> pendingStart = new List<Behaviour>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -112,8 +111,6 @@ namespace UnityEngine
             }
             SendAll("LateUpdate");
             if (OnFrame != null) OnFrame();
-            foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
-            destroyQueue.Clear();
             if (pendingScene != null) LoadPendingScene();
             keysDown.Clear();
         }

@@ -107,11 +107,8 @@ namespace UnityEngine
         public override string name { get { return gameObjectField.name; } set { gameObjectField.name = value; } }
 
         public T GetComponent<T>() { return gameObjectField.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return gameObjectField.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObjectField.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObjectField.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObjectField.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { gameObjectField.SendMessage(methodName); }
     }
 
     public class Behaviour : Component

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object (Unity engine): names, cloning, destruction and Unity's "destroyed equals null".
+// Stand-in for UnityEngine.Object (Unity engine): names, cloning and Unity's "destroyed equals null".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,14 +28,7 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
-        public static Object Instantiate(Object original) { return Clone(original, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
-
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { if (!IsNull(obj)) EngineLoop.destroyQueue.Add(obj); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -50,7 +43,7 @@ namespace UnityEngine
             return null;
         }
 
-        static Object Clone(Object original, Transform parent)
+        static Object Clone(Object original)
         {
             if (IsNull(original)) return null;
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
@@ -60,8 +53,7 @@ namespace UnityEngine
             foreach (KeyValuePair<object, object> pair in map)
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
             EngineLoop.AddRoot(copy);
-            if (parent != null) copy.transform.SetParent(parent, false);
-            else EngineLoop.Refresh(copy);
+            EngineLoop.Refresh(copy);
             return (Object)map[original];
         }
 
