@@ -111,7 +111,7 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
 	/// <summary>
 	/// The stored achievements, id -> progress (read from PlayerPrefs each time, so they follow the save).
 	/// </summary>
-	public Dictionary<string, float> LoadAchievements()
+	Dictionary<string, float> LoadAchievements()
 	{
 		string json = PlayerPrefs.GetString(ACHIEVEMENTS_KEY);
 		if (string.IsNullOrEmpty(json))
