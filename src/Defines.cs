@@ -101,7 +101,7 @@ public class Defines
 
     public static string ReplacePrice(int price)
     {
-        return Defines.ReplacePrice((float)price);
+        return Defines.ReplacePrice((long)price);
     }
 
     public static string ReplacePrice(float price)

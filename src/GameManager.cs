@@ -326,6 +326,7 @@ public class GameManager : MonoBehaviour
             {
                 for (int i = 0; i < removeList.Count; i++)
                 {
+                    OpenPopupList.Remove(removeList[i]);
                     removeList[i].Close();
                 }
             }

@@ -48,8 +48,9 @@ public class Kiwi_Scene : MonoBehaviour
 		}
 		else
 		{
-			// A later copy returns before DontDestroyOnLoad and Setting, so only the first
-			// instance persists.
+			// A later copy is disabled and returns before DontDestroyOnLoad and Setting, so only the
+			// first instance persists and the copy's Start and Update never run.
+			enabled = false;
 			return;
 		}
 

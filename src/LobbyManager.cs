@@ -541,7 +541,7 @@ public class LobbyManager : MonoBehaviour
         }
         else
         {
-            // menu_depth holds each non-main menu once. lastMenu remembers only one step back.
+            // menu_depth holds each non-main menu once, in opening order; back walks it.
             if (menu_depth.Contains(menu) == false)
             {
                 menu_depth.Add(menu);
@@ -575,10 +575,15 @@ public class LobbyManager : MonoBehaviour
         {
 
             menu_depth.Remove(currentMenu);
-            // Once no non-main menu is left in the depth list, back falls through to main.
+            // Back returns to the menu opened before this one; once no non-main menu is left in the
+            // depth list, it falls through to main.
             if (menu_depth.Count <= 0)
             {
                 lastMenu = MENU_LIST.Menu_Main;
+            }
+            else
+            {
+                lastMenu = menu_depth[menu_depth.Count - 1];
             }
             OpenFadeMenu(lastMenu);
         }

@@ -34,6 +34,15 @@ public class LobbyMenu_Summon : MenuBase
 
     private void ClickFree(GameObject go)
     {
+        SummonTable table = CSVData.SummonList.Find(a => a.Index == 1);
+        // A bag without room for the pull keeps the free pull and its button, as ClickSummon keeps
+        // the cost.
+        if (table != null && UserData.Instance.unit_bag - UserData.Instance.unit_inventory.Count < table.Count)
+        {
+            KiwiDefines.Popup(NoticePopup.TYPE.YesOrNo, KiwiDefines.CSV.Lobby_Summon_WantBag).YesFunction = GoHeroInventory;
+            return;
+        }
+
         // The button is hidden before the check, so a repeat click cannot start a second free
         // pull.
         btn_free.SetActive(false);
@@ -45,7 +54,7 @@ public class LobbyMenu_Summon : MenuBase
         // costs nothing.
         UserData.Instance.is_free_summon = true;
 
-        OnSummon(CSVData.SummonList.Find(a => a.Index == 1));
+        OnSummon(table);
     }
 
     private void ClickUpgradeBag(GameObject go)

@@ -297,12 +297,13 @@ public class RaidManager : MonoBehaviour {
 
         KiwiDefines.backspacePopup = true;
         popupBase.Open();
-        // A non-overlap popup closes the other open non-overlap, unlocked popups; they stay in
-        // OpenPopupList, though, so a later back press closes them again.
+        // A non-overlap popup closes the other open non-overlap, unlocked popups and takes them
+        // out of OpenPopupList.
         if (popupBase.isOverlap == false) {
             List<PopupBase> overlap_popup_list = OpenPopupList.FindAll(PopupBase => (PopupBase.isOverlap == false && PopupBase.isLock == false));
             if (overlap_popup_list != null) {
                 for (int i = 0; i < overlap_popup_list.Count; ++i) {
+                    OpenPopupList.Remove(overlap_popup_list[i]);
                     overlap_popup_list[i].Close();
                 }
             }

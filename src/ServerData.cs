@@ -43,8 +43,9 @@ public class ServerData
             toData = JsonReader.Deserialize<KiwiVideo>(data);
         }
         catch { }
-        // Bad or unreadable JSON leaves the current provider order unchanged.
-        if (toData == null)
+        // Bad or unreadable JSON, or JSON without the provider list, leaves the current provider
+        // order unchanged.
+        if (toData == null || toData.kind == null)
         {
             return;
         }

@@ -171,6 +171,12 @@ public class HeroTests
         Assert.Contains("The bag is full.", s[2]);
         Assert.Contains("Popup_UpgradeBag", s[3]);
         Assert.Equal(2, GameRun.ReadSave(save).unit_inventory.Count);
+        // A full bag refuses the free pull too, and keeps it for later.
+        string full = MakeSave(500, 10, 1, "10:1:1");
+        s = Play(full, "btn_summon", "click btn_free", "show", "click btn_no", "show", "quit");
+        Assert.Contains("The bag is full.", s[0]);
+        Assert.Contains("btn_free", s[1]);
+        Assert.False(GameRun.ReadSave(full).is_free_summon);
     }
 
     [Fact]

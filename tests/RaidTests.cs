@@ -114,6 +114,15 @@ public class RaidTests
     }
 
     [Fact]
+    public void PauseOverTheCountdownLeavesTheBackKeyToTheScene()
+    {
+        string[] s = Play(Save(), "click Menu_Raid/btn_raid", "wait 1.5", "click btn_pause", "show", "--", "click btn_resume", "back", "show");
+        Assert.Contains("Popup_Pause", s[0]);
+        Assert.DoesNotContain("Popup_ReadyGo", s[0]);
+        Assert.Contains("Do you want to quit the game?", s[1]);
+    }
+
+    [Fact]
     public void KillPaysGoldAndEquipmentMovesToTheNextBossAndReturnsToTheRaidMenu()
     {
         string save = Save();

@@ -143,6 +143,17 @@ public class TowerTests
     }
 
     [Fact]
+    public void BlessingHiddenByThePauseOpensAgainAtTheNextFullMeter()
+    {
+        string save = MakeSave(100, 3, 2, "5:2:1", "5:2:4", "5:2:7");
+        List<string> c = Enter();
+        c.AddRange(new[] { "wait 7.5", "click btn_pause", "click btn_resume", "wait 20", "show" });
+        string[] s = Shows(Play(save, c));
+        Assert.Contains("Popup_Bless", s[0]);
+        Assert.Contains("lb_floor \"8\"", s[0]);
+    }
+
+    [Fact]
     public void DefeatRebirthForGemsThenGiveUpBanksTheRun()
     {
         string save = MakeSave(15, 1, 8, "1:1:1");
