@@ -112,7 +112,7 @@ public class BattleUnitUI : MonoBehaviour {
 			case UnitData.KIND.HERO:
 				// Find returns null when no hero row has this index, and the next line then
 				// dereferences ht.
-				HeroTable ht = CSVData.HeroList.Find( (HeroTable) => HeroTable.Index == index );
+				HeroTable ht = CSVData.HeroList.Find( x => x.Index == index );
 				spr = Resources.Load<Sprite>( string.Format ( "Images/Hero/{0}" , ht.Image ) );
 				break;
 			case UnitData.KIND.MONSTER:
@@ -124,7 +124,7 @@ public class BattleUnitUI : MonoBehaviour {
 				break;
 			case UnitData.KIND.BOSS:
 			
-				RaidTable rt = CSVData.RaidList.Find( (RaidTable) => RaidTable.Index == index );
+				RaidTable rt = CSVData.RaidList.Find( x => x.Index == index );
 			spr = Resources.Load<Sprite>( string.Format ( "Images/Boss/{0}" , rt.Image ) );
 				break;
 		}

@@ -35,9 +35,9 @@ public class Defines
         {
             addtime = 0;
         }
-        System.DateTime tistance = new System.DateTime();
+        System.DateTime origin = new System.DateTime();
         // For example, 3725 seconds gives a span of 1 hour 2 minutes 5 seconds.
-        return tistance.AddSeconds(addtime) - tistance;
+        return origin.AddSeconds(addtime) - origin;
     }
 
     public static double GetRealTimeNow()
@@ -69,13 +69,12 @@ public class Defines
 
     public static System.TimeSpan GetTimeToSpan( int time )
     {
-        System.TimeSpan Onlytime = System.TimeSpan.FromSeconds(time);
+        System.TimeSpan span = System.TimeSpan.FromSeconds(time);
 			// Adds the ticks of the nine-hour epoch, so the result counts from year one rather
 			// than being a plain duration.
 			long ticks = new System.DateTime(1970, 1, 1, 9, 0, 0, 0).Ticks;
-			long num2 = Onlytime.Ticks + ticks;
-			Onlytime = System.TimeSpan.FromTicks(num2);
-			return Onlytime;
+			span = System.TimeSpan.FromTicks(span.Ticks + ticks);
+			return span;
 		}
 
     public static Vector3 GetOffset(Vector3 pos, float x, float y)

@@ -105,11 +105,11 @@ public class EffectManager : MonoBehaviour {
     public GameObject GetEffect(NAME name,Vector3 pos, GameObject renderGO = null, RenderQueueModifier.renderType renderType = RenderQueueModifier.renderType.back, bool isPreload = false)
     {
         // 오브젝트 풀 중 사용 중이 아닌 동일한 효과의 이펙트를 찾습니다.
-        GameObject go = pool.Find((GameObject GameObject) =>
+        GameObject go = pool.Find((GameObject effect) =>
         {
             // Matches clone names by substring, such as "DoubleSlash(Clone)". No enum name may be
             // contained in another, or the pools would mix.
-            return (!GameObject.activeInHierarchy && GameObject.name.IndexOf(name.ToString()) != -1);
+            return (!effect.activeInHierarchy && effect.name.IndexOf(name.ToString()) != -1);
         });
         // 없다면 새로운 이펙트 오브젝트를 로드합니다.
         if (go == null)

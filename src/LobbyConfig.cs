@@ -48,8 +48,8 @@ public class LobbyConfig
 
     public static bool IsActiveMission()
     {
-        Mission mission = UserData.Instance.mission_list.Find((Mission) => {
-            return !Mission.is_reward;
+        Mission mission = UserData.Instance.mission_list.Find(x => {
+            return !x.is_reward;
         });
 
         // True when every mission has is_reward set, and also when the list is empty.

@@ -248,7 +248,7 @@ public class LobbyManager : MonoBehaviour
     /// </summary>
     void ResponsePurchaseItemResult(string sku)
     {
-        ShopCashTable table = CSVData.ShopCashList.Find(ShopCashTable => ShopCashTable.GetSKU() == sku);
+        ShopCashTable table = CSVData.ShopCashList.Find(x => x.GetSKU() == sku);
         if (table == null)
         {
             return;
@@ -279,7 +279,7 @@ public class LobbyManager : MonoBehaviour
                 EventManager.Broadcast(EVENT.REWARD, reward);
                 break;
             case ShopCashTable.Store_KIND.Package:
-                PackageTable package_table = CSVData.PackageList.Find(PackageTable => PackageTable.GetShopID() == table.GetID());
+                PackageTable package_table = CSVData.PackageList.Find(x => x.GetShopID() == table.GetID());
                 if (package_table != null)
                 {
                     GetVIPReward(package_table);
@@ -352,7 +352,7 @@ public class LobbyManager : MonoBehaviour
         popup_summon.ActionClose = null;
         popup_summon.is_blur = false;
 
-        PackageTable vip_table = CSVData.PackageList.Find(PackageTable => PackageTable.GetID() == global::PackageTable.ID_KIND.VIP);
+        PackageTable vip_table = CSVData.PackageList.Find(x => x.GetID() == PackageTable.ID_KIND.VIP);
 
         PopupReward open_popup = (PopupReward)GetPopup(POPUP_LIST.Popup_Reward);
         open_popup.ActionClose = RewardVIP_3;
@@ -363,7 +363,7 @@ public class LobbyManager : MonoBehaviour
     /// </summary>
     void RewardVIP_3(PopupBase popup)
     {
-        PackageTable vip_table = CSVData.PackageList.Find(PackageTable => PackageTable.GetID() == global::PackageTable.ID_KIND.VIP);
+        PackageTable vip_table = CSVData.PackageList.Find(x => x.GetID() == PackageTable.ID_KIND.VIP);
 
         PopupReward open_popup = (PopupReward)GetPopup(POPUP_LIST.Popup_Reward);
         // Cleared before the gold reward opens, so closing it ends the chain.
@@ -492,7 +492,7 @@ public class LobbyManager : MonoBehaviour
     /// </summary>
     public MenuBase GetMenu(MENU_LIST menu)
     {
-        return menuList.Find(MenuBase => MenuBase.name == menu.ToString());
+        return menuList.Find(x => x.name == menu.ToString());
     }
     void OpenFadeMenu(MENU_LIST menu)
     {
@@ -607,12 +607,12 @@ public class LobbyManager : MonoBehaviour
     /// </summary>
     public PopupBase GetPopup(POPUP_LIST popup)
     {
-        return popupList.Find(PopupBase => PopupBase.name == popup.ToString());
+        return popupList.Find(x => x.name == popup.ToString());
     }
     
      public bool IsPopup(POPUP_LIST popup)
     {
-        PopupBase popupBase = popupList.Find(PopupBase => PopupBase.name == popup.ToString());
+        PopupBase popupBase = popupList.Find(x => x.name == popup.ToString());
         if (popupBase == null)
         {
             return false;
@@ -646,9 +646,9 @@ public class LobbyManager : MonoBehaviour
         //중요 팝업이 아닐경우 기존에 열려있는 팝업을 모두 닫아 줍니다.
         if (popupBase.isOverlap == false)
         {
-            List<PopupBase> p_list = OpenPopupList.FindAll(PopupBase =>
-                 PopupBase.isOverlap == false
-                 && PopupBase.isLock == false);
+            List<PopupBase> p_list = OpenPopupList.FindAll(x =>
+                 x.isOverlap == false
+                 && x.isLock == false);
 
             if (p_list != null)
             {
@@ -697,7 +697,7 @@ public class LobbyManager : MonoBehaviour
         {
             return;
         }
-        PopupBase popupBase = OpenPopupList.Find(PopupBase => PopupBase == popup);
+        PopupBase popupBase = OpenPopupList.Find(x => x == popup);
         if (popupBase == null)
         {
             return;
@@ -858,9 +858,9 @@ public class LobbyManager : MonoBehaviour
         {
             return;
         }
-        // server_version holds this client's version. A minVersion above it sends the player to
-        // the market and a blank scene.
-        float server_version = (float)Kiwi_Common.Instance.client_version;
+        // A minVersion above this client's version sends the player to the market and a blank
+        // scene.
+        float client_version = Kiwi_Common.Instance.client_version;
 
         if (PlayFabCenter.titleDataList.ContainsKey("Video") == true)
         {
@@ -879,7 +879,7 @@ public class LobbyManager : MonoBehaviour
         if (PlayFabCenter.titleDataList.ContainsKey("minVersion") == true)
         {
             ServerData.SetMinVersion(PlayFabCenter.titleDataList["minVersion"]);
-            if (ServerData.version > server_version)
+            if (ServerData.version > client_version)
             {
                KiwiDefines.Popup(NoticePopup.TYPE.Confirm, KiwiDefines.CSV.Lobby_TitleNews_Update).YesFunction = GoTitle;
             }
@@ -901,8 +901,8 @@ public class LobbyManager : MonoBehaviour
         {
             if (PlayFabCenter.titleDataList.ContainsKey("AppleReviewVersion") == true)
             {
-                float apple_version = (float)CSVData.ObjectToFloat(PlayFabCenter.titleDataList["AppleReviewVersion"]);
-                if (apple_version != server_version)
+                float apple_version = CSVData.ObjectToFloat(PlayFabCenter.titleDataList["AppleReviewVersion"]);
+                if (apple_version != client_version)
                 {
                     KiwiDefines.isActiveCoupon = true;
                 }

@@ -205,10 +205,10 @@ public class LobbyMenu_Card : MenuBase
             // ALL reuses the shared table list itself, while the other filters build new lists
             // with FindAll.
             case SORT_KIND.ALL: list_data = CSVData.CardList; break;
-            case SORT_KIND.COMMON: list_data = CSVData.CardList.FindAll(CardTable => CardTable.GetGradeKind() == CardTable.GRADE_KIND.C); break;
-            case SORT_KIND.RARE: list_data = CSVData.CardList.FindAll(CardTable => CardTable.GetGradeKind() == CardTable.GRADE_KIND.B); break;
-            case SORT_KIND.EPIC: list_data = CSVData.CardList.FindAll(CardTable => CardTable.GetGradeKind() == CardTable.GRADE_KIND.A); break;
-            case SORT_KIND.LEGENDARY: list_data = CSVData.CardList.FindAll(CardTable => CardTable.GetGradeKind() == CardTable.GRADE_KIND.S); break;
+            case SORT_KIND.COMMON: list_data = CSVData.CardList.FindAll(x => x.GetGradeKind() == CardTable.GRADE_KIND.C); break;
+            case SORT_KIND.RARE: list_data = CSVData.CardList.FindAll(x => x.GetGradeKind() == CardTable.GRADE_KIND.B); break;
+            case SORT_KIND.EPIC: list_data = CSVData.CardList.FindAll(x => x.GetGradeKind() == CardTable.GRADE_KIND.A); break;
+            case SORT_KIND.LEGENDARY: list_data = CSVData.CardList.FindAll(x => x.GetGradeKind() == CardTable.GRADE_KIND.S); break;
         }
     }
 }

@@ -110,11 +110,11 @@ public class LobbyMenu_Raid : MenuBase
     {
         // Only the friend-kind TopBoss board is read; entry 0 is shown as the top player, and a
         // missing or empty board shows "-".
-        var list = PlayFabCenter.leaderboards.Find(a => a.kind == LeaderBoardEntryData.KIND.Friend && a.StatisticName == KiwiDefines.LEADER_BOARD.TopBoss.ToString());
-        if (list != null && list.list.Count > 0)
+        var board = PlayFabCenter.leaderboards.Find(a => a.kind == LeaderBoardEntryData.KIND.Friend && a.StatisticName == KiwiDefines.LEADER_BOARD.TopBoss.ToString());
+        if (board != null && board.list.Count > 0)
         {
-            lb_topplayer_name.text = list.list[0].DisplayName;
-            lb_topplayer_score.text = string.Format("L.{0}", list.list[0].StatValue);
+            lb_topplayer_name.text = board.list[0].DisplayName;
+            lb_topplayer_score.text = string.Format("L.{0}", board.list[0].StatValue);
         }
         else
         {
@@ -173,7 +173,7 @@ public class LobbyMenu_Raid : MenuBase
     /// The argument is ignored; the slot cleared is always select_slot, so RemoveTeam must set it
     /// first.
     /// </summary>
-    public void RemoveSlot(int unique_no)
+    public void RemoveSlot(int slot_num)
     {
         UnitCenter.SetHeroSlot(UnitCenter.TEAM_KIND.RAID, select_slot.slot_num, -1);
 

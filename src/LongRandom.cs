@@ -4,9 +4,9 @@ public class LongRandom
 {
     public static long Range(long nMin, long nMax)
     {
-        long result;
+        long remain;
 
-        result = nMax - nMin;
+        remain = nMax - nMin;
         long nAdd = nMin;
 
 
@@ -14,15 +14,15 @@ public class LongRandom
         // 800,000,000.
         while (true)
         {
-            if (result <= 2100000000)
+            if (remain <= 2100000000)
             {
-                nAdd += Random.Range(0, (int)result);
+                nAdd += Random.Range(0, (int)remain);
                 break;
             }
 
             nAdd += Random.Range(0, (int)2100000000);
 
-            result -= 2100000000;
+            remain -= 2100000000;
         }
 
         return nAdd;

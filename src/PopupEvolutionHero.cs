@@ -25,7 +25,7 @@ public class PopupEvolutionHero : PopupBase
 	{
 		// The table row is picked by the first unit's star only; if no row matches, the later
 		// lines fail on a null row.
-		herostat_table = CSVData.HeroStatList.Find (HeroStatTable => HeroStatTable.Star == unit1.star);
+		herostat_table = CSVData.HeroStatList.Find (x => x.Star == unit1.star);
 		lb_chance.text = string.Format("{0}%", herostat_table.Evolution_Chance);
 		lb_cost.text = Defines.ReplacePrice((int)herostat_table.Evolution_Price);
 		unit_1.SetUnit (unit1, true, true, true, true);

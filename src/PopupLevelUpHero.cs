@@ -103,7 +103,7 @@ public class PopupLevelUpHero : PopupBase {
 	void FinishLevelUp ()
 	{
 		List<GameObject> active_list = pool_levelup.GetActiveList ();
-		List<GameObject> obj_list = active_list.FindAll (GameObject => GameObject.GetComponent<Animation> ().isPlaying == false);
+		List<GameObject> obj_list = active_list.FindAll (x => x.GetComponent<Animation> ().isPlaying == false);
 		for (int i=0; i<obj_list.Count; i++)
 			pool_levelup.DeActive (obj_list[i]);
 	}
@@ -123,7 +123,7 @@ public class PopupLevelUpHero : PopupBase {
 
 		// The row must match both star and class; if none matches, the next lines fail on a null
 		// row.
-		herostat_table = CSVData.HeroStatList.Find (HeroStatTable => HeroStatTable.Star == unit_data.star && HeroStatTable.GetClassKind() == unit_data.class_kind);
+		herostat_table = CSVData.HeroStatList.Find (x => x.Star == unit_data.star && x.GetClassKind() == unit_data.class_kind);
 
 		lb_level.text = string.Format ("Lv. {0} / {1}", unit_data.level, herostat_table.LV_MAX);
 		// Cost grows with level: a price of 100 at level 5 costs 500 to reach level 6.

@@ -197,8 +197,8 @@ public class RaidManager : MonoBehaviour {
 
     void BattleStart(object obj) {
         RaidConfig.is_play = true;
-        RaidMenu_Main popup = (RaidMenu_Main)GetMenu(RaidManager.MENU_LIST.Menu_Main);
-        popup.OnBattle();
+        RaidMenu_Main menu = (RaidMenu_Main)GetMenu(RaidManager.MENU_LIST.Menu_Main);
+        menu.OnBattle();
     }
 
     public static MENU_LIST lastMenu;
@@ -226,7 +226,7 @@ public class RaidManager : MonoBehaviour {
     }
 
     MenuBase GetMenu(MENU_LIST menu) {
-        return menuList.Find(MenuBase => MenuBase.name == menu.ToString());
+        return menuList.Find(x => x.name == menu.ToString());
     }
 
     void OpenMenu(MENU_LIST menu) {
@@ -280,7 +280,7 @@ public class RaidManager : MonoBehaviour {
     }
 
     public PopupBase GetPopup(POPUP_LIST popup) {
-        return popupList.Find(PopupBase => PopupBase.name == popup.ToString());
+        return popupList.Find(x => x.name == popup.ToString());
     }
 
     public void OpenPopup(POPUP_LIST popup) {
@@ -300,11 +300,11 @@ public class RaidManager : MonoBehaviour {
         // A non-overlap popup closes the other open non-overlap, unlocked popups and takes them
         // out of OpenPopupList.
         if (popupBase.isOverlap == false) {
-            List<PopupBase> overlap_popup_list = OpenPopupList.FindAll(PopupBase => (PopupBase.isOverlap == false && PopupBase.isLock == false));
-            if (overlap_popup_list != null) {
-                for (int i = 0; i < overlap_popup_list.Count; ++i) {
-                    OpenPopupList.Remove(overlap_popup_list[i]);
-                    overlap_popup_list[i].Close();
+            List<PopupBase> close_popup_list = OpenPopupList.FindAll(x => (x.isOverlap == false && x.isLock == false));
+            if (close_popup_list != null) {
+                for (int i = 0; i < close_popup_list.Count; ++i) {
+                    OpenPopupList.Remove(close_popup_list[i]);
+                    close_popup_list[i].Close();
                 }
             }
         }
@@ -337,15 +337,15 @@ public class RaidManager : MonoBehaviour {
             return;
         }
 
-        PopupBase last_popup = OpenPopupList.Find(PopupBase => PopupBase == popup);
-        if (last_popup == null) {
+        PopupBase open_popup = OpenPopupList.Find(x => x == popup);
+        if (open_popup == null) {
             return;
         }
 
         // A locked popup stays in the stack and cannot be closed from here.
-        if (last_popup.isLock == false) {
-            OpenPopupList.Remove(last_popup);
-            last_popup.Close();
+        if (open_popup.isLock == false) {
+            OpenPopupList.Remove(open_popup);
+            open_popup.Close();
         }
 
         // Once the stack is empty, the back key no longer targets popups and the music volume is

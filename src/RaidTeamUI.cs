@@ -94,8 +94,8 @@ public class RaidTeamUI : MonoBehaviour
     /// </summary>
     public RaidUnitUI GetRandomUnitSlot()
     {
-        List<RaidUnitUI> alives = slots.FindAll(RaidUnitUI =>
-            RaidUnitUI.unit_data != null
+        List<RaidUnitUI> alives = slots.FindAll(x =>
+            x.unit_data != null
         );
 
         // The int overload of Random.Range excludes its maximum, so every living slot is

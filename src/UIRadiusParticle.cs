@@ -4,7 +4,7 @@ using UnityEngine;
 public class UIRadiusParticle : UIParticle
 {
     public float Angle;
-    public float DegreesPerSecond;
+    public float RadiansPerSecond;
     public float Radius;
     public float DeltaRadius;
 
@@ -25,15 +25,15 @@ public class UIRadiusParticle : UIParticle
             // TimeToLive 3 gives -20 per second.
             DeltaRadius = (Random(ps.FinishRadius, ps.FinishRadiusVariance) - Radius) / TimeToLive;
         }
-        Angle = Random(ps.Angle, ps.AngleVariance) * 3.1415927f / 180;
-        // Despite the name, this value is stored in radians per second, converted the same way as
-        // Angle, so Activate can add it straight to Angle.
-        DegreesPerSecond = Random(ps.RotatePerSecond, ps.RotatePerSecondVariance) * 3.1415927f / 180;
+        Angle = Random(ps.Angle, ps.AngleVariance) * Mathf.PI / 180;
+        // Stored in radians per second, converted the same way as Angle, so Activate can add it
+        // straight to Angle.
+        RadiansPerSecond = Random(ps.RotatePerSecond, ps.RotatePerSecondVariance) * Mathf.PI / 180;
     }
     protected override void Activate()
     {
         base.Activate();
-        Angle += DegreesPerSecond * Time.deltaTime;
+        Angle += RadiansPerSecond * Time.deltaTime;
         Radius += DeltaRadius * Time.deltaTime;
         Pos.x = -Mathf.Cos(Angle) * Radius;
         Pos.y = -Mathf.Sin(Angle) * Radius;

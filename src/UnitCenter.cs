@@ -22,8 +22,8 @@ public class UnitCenter
     // 인벤에서 유닛 제거    
     public static void RemoveUnit(int unique_no)
     {
-        Unit unit = UserData.Instance.unit_inventory.Find(Unit => 
-            Unit.unique_no == unique_no
+        Unit unit = UserData.Instance.unit_inventory.Find(x => 
+            x.unique_no == unique_no
         );
 
         if(unit == null)
@@ -61,8 +61,8 @@ public class UnitCenter
 
     public static UnitData GetInventoryFromUniqueNo(int unique_no)
     {
-        Unit unit = UserData.Instance.unit_inventory.Find(Unit => 
-            Unit.unique_no == unique_no
+        Unit unit = UserData.Instance.unit_inventory.Find(x => 
+            x.unique_no == unique_no
         );
 
         if(unit == null)
@@ -76,8 +76,8 @@ public class UnitCenter
     /// </summary>
     public static void SetInventoryFromLevel(UnitData unit_data)
     {
-        Unit find = UserData.Instance.unit_inventory.Find(Unit =>
-            Unit.unique_no == unit_data.unique_no
+        Unit find = UserData.Instance.unit_inventory.Find(x =>
+            x.unique_no == unit_data.unique_no
         );
 
         find.level = unit_data.level;
@@ -289,12 +289,12 @@ public class UnitCenter
     /// </summary>
     public static UnitData GetUnitStats(UnitData base_unit)
     {        
-        HeroTable hero_table = CSVData.HeroList.Find(HeroTable => 
-            HeroTable.Index == base_unit.index
+        HeroTable hero_table = CSVData.HeroList.Find(x => 
+            x.Index == base_unit.index
         );
 
-        HeroStatTable hero_stat_table = CSVData.HeroStatList.Find(HeroStatTable =>
-            HeroStatTable.Star == base_unit.star && HeroStatTable.GetClassKind() == hero_table.GetClassKind()
+        HeroStatTable hero_stat_table = CSVData.HeroStatList.Find(x =>
+            x.Star == base_unit.star && x.GetClassKind() == hero_table.GetClassKind()
         );
 
         UnitData unit_data = new UnitData(UnitData.KIND.HERO, base_unit.level, base_unit.star, base_unit.index);
