@@ -162,7 +162,7 @@ public class BattleTeamUI : MonoBehaviour
 
 	float hp_percent
 	{
-		get { return ( float ) ( long ) hp / ( float ) ( long ) hp_max; }
+		get { return ( float ) ( long ) hp / ( long ) hp_max; }
 	}
 
 	public void OnDamage( ObscuredInt damage )

@@ -69,8 +69,7 @@ public class EffectManager : MonoBehaviour {
     private GameObject Load(NAME name)                    // 이펙트를 새로 로드할때 입니다.
     {
         // For example, "Effect/DoubleSlash".
-        string path = string.Format("{0}/{1}", this.path, name.ToString());
-        GameObject resource = Resources.Load<GameObject>(path);
+        GameObject resource = Resources.Load<GameObject>(string.Format("{0}/{1}", this.path, name.ToString()));
 
         GameObject go = Instantiate(resource) as GameObject;
         if (go == null)

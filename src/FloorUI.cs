@@ -268,9 +268,7 @@ public class FloorUI : MonoBehaviour {
 		// next call picks a flip 50/50.
 		int random = UnityEngine.Random.Range( 0 , 4 );
 
-		Sprite spr = Resources.Load<Sprite>( string.Format ( "Images/Dungeon/D{0}" , random ) );
-
-		sp_bg.sprite2D = spr;
+		sp_bg.sprite2D = Resources.Load<Sprite>( string.Format ( "Images/Dungeon/D{0}" , random ) );
 
 		if ( UnityEngine.Random.Range( 0 , 2 ) == 0 )
 			VectorUtil.scaleX( sp_bg.transform , 1f );
@@ -339,7 +337,7 @@ public class FloorUI : MonoBehaviour {
 		// monsters 1.
 		if ( hero_team.speed > monster_team.speed )
 		{
-			hero_attack = (float)(long)hero_team.speed / (float)(long)monster_team.speed;
+			hero_attack = (float)(long)hero_team.speed / (long)monster_team.speed;
 
 			monster_attack = 1f / hero_attack;
 
@@ -350,7 +348,7 @@ public class FloorUI : MonoBehaviour {
 		}
 		else
 		{
-			monster_attack = (float)(long)monster_team.speed / (float)(long)hero_team.speed;
+			monster_attack = (float)(long)monster_team.speed / (long)hero_team.speed;
 
 			hero_attack = 1f / monster_attack;
 
@@ -378,7 +376,7 @@ public class FloorUI : MonoBehaviour {
 			if ( subtract > 0 )
 			{
 				reduce_percent = ( float ) subtract / ( float ) monster_team.defence;
-				damage = ( CodeStage.AntiCheat.ObscuredTypes.ObscuredInt ) ( ( CodeStage.AntiCheat.ObscuredTypes.ObscuredInt ) damage * ( 1 - reduce_percent ) );
+				damage = ( CodeStage.AntiCheat.ObscuredTypes.ObscuredInt ) ( damage * ( 1 - reduce_percent ) );
 			}
 
 			// Every hit deals at least 1 damage, even after the reduction rounds it down to 0.
@@ -394,7 +392,7 @@ public class FloorUI : MonoBehaviour {
 			if ( subtract > 0 )
 			{
 				reduce_percent = ( float ) subtract / ( float ) hero_team.defence;
-				damage = ( CodeStage.AntiCheat.ObscuredTypes.ObscuredInt ) ( ( CodeStage.AntiCheat.ObscuredTypes.ObscuredInt )  damage * ( 1 - reduce_percent ) );
+				damage = ( CodeStage.AntiCheat.ObscuredTypes.ObscuredInt ) ( damage * ( 1 - reduce_percent ) );
 			}
 
 			if ( damage <= 0 )

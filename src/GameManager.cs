@@ -344,8 +344,7 @@ public class GameManager : MonoBehaviour
             return;
         }
 
-        int idx = OpenPopupList.Count - 1;
-        ClosePopup(OpenPopupList[idx]);
+        ClosePopup(OpenPopupList[OpenPopupList.Count - 1]);
     }
 
     public void ClosePopup(POPUP_LIST popup)

@@ -25,7 +25,6 @@ public class HeroTable
     /// </summary>
     public static int GetHeroSummonIndex()
     {
-        int rand = UnityEngine.Random.Range(0, CSVData.HeroList.Count);
-        return CSVData.HeroList[rand].Index;
+        return CSVData.HeroList[UnityEngine.Random.Range(0, CSVData.HeroList.Count)].Index;
     }
 }

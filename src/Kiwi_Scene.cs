@@ -62,7 +62,7 @@ public class Kiwi_Scene : MonoBehaviour
 	void Setting()
 	{
 		Application.targetFrameRate = 60;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		KiwiDefines.root_scale = this.gameObject.transform.root.localScale.x;
 

@@ -34,9 +34,7 @@ public class LobbyConfig
         if ((int)UserData.Instance.daily_get_day == 1)
             remainSec = 0;
 
-        double time = (double)remainSec - ((double)UserData.Instance.total_time - UserData.Instance.daily_get_time);
-
-        TimeSpan span = Defines.GetRemainTime((float)time);
+        double time = remainSec - (UserData.Instance.total_time - UserData.Instance.daily_get_time);
 
         if (time <= 0 && daily_final_day >= (int)UserData.Instance.daily_get_day)
             return true;

@@ -676,8 +676,7 @@ public class LobbyManager : MonoBehaviour
         {
             return;
         }
-        int last_index = OpenPopupList.Count - 1;
-        ClosePopup(OpenPopupList[last_index]);
+        ClosePopup(OpenPopupList[OpenPopupList.Count - 1]);
 
     }
 
@@ -744,9 +743,7 @@ public class LobbyManager : MonoBehaviour
     }
     void GetServerTime(DateTime time)
     {
-        string currentTime = time.ToString("hh:mm:ss.fff");
-        TimeSpan seconds = new TimeSpan(time.Ticks);
-        SyncServerTime(seconds.TotalSeconds);
+        SyncServerTime(new TimeSpan(time.Ticks).TotalSeconds);
     }
 
     /// <summary>
@@ -831,7 +828,7 @@ public class LobbyManager : MonoBehaviour
             return;
         }
         PlayFabBase.Instance.RequestGetTitleData();
-        PlayFabBase.Instance.RequestGetTitleNews((int)10);
+        PlayFabBase.Instance.RequestGetTitleNews(10);
 
     }
 

@@ -248,8 +248,7 @@ public class LobbyMenu_Hero : MenuBase
     {
         KiwiDefines.PlaySFX(KiwiDefines.SFX_NAME.BlessAutoUP);
 
-        int cur_sort_kind = (int)sort_kind;
-        int next_kind = cur_sort_kind + 1;
+        int next_kind = (int)sort_kind + 1;
         // This wraps back to the first enum value after the last one. Adding a SORT_KIND needs a
         // matching case in UpdateSort and GetSortKindName.
         if (next_kind >= Enum.GetValues(typeof(SORT_KIND)).Length)
@@ -264,8 +263,7 @@ public class LobbyMenu_Hero : MenuBase
     {
         KiwiDefines.PlaySFX(KiwiDefines.SFX_NAME.BlessAutoUP);
 
-        int cur_sort_kind = (int)class_sort_kind;
-        int next_kind = cur_sort_kind + 1;
+        int next_kind = (int)class_sort_kind + 1;
         if (next_kind >= Enum.GetValues(typeof(CLASS_SORT_KIND)).Length)
             next_kind = 0;
 
@@ -291,7 +289,7 @@ public class LobbyMenu_Hero : MenuBase
             {
                 // Inventory position i is passed here, not the hero index. GetInventoryFromIndex
                 // is taken to read by position.
-                list_data.Add(UnitCenter.GetUnitStats(UnitCenter.GetInventoryFromIndex((int)i)));
+                list_data.Add(UnitCenter.GetUnitStats(UnitCenter.GetInventoryFromIndex(i)));
             }
             else
             {
@@ -300,7 +298,7 @@ public class LobbyMenu_Hero : MenuBase
                 // Warrior, Wizard, Rogue and Knight must match the table spelling exactly. If
                 // hero_table is null because an index is not in HeroList, this line throws.
                 if (((ObscuredString)class_sort_kind.ToString()) == hero_table.Class)
-                    list_data.Add(UnitCenter.GetUnitStats(UnitCenter.GetInventoryFromIndex((int)i)));
+                    list_data.Add(UnitCenter.GetUnitStats(UnitCenter.GetInventoryFromIndex(i)));
             }
         }
 

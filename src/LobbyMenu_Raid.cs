@@ -136,8 +136,7 @@ public class LobbyMenu_Raid : MenuBase
         }
 
         // 편성 스텟
-        UnitData unit = UnitCenter.GetHeroTeamTotal(UnitCenter.GetHeroTeamBase(UserData.Instance.team_raid));
-        team_stats_ui.SetUnit(unit);
+        team_stats_ui.SetUnit(UnitCenter.GetHeroTeamTotal(UnitCenter.GetHeroTeamBase(UserData.Instance.team_raid)));
 
         // 편성 개수
         lb_team_count.text = string.Format("{0} / {1}", UnitCenter.GetTeamSlotCount(UnitCenter.TEAM_KIND.RAID), 10);
@@ -148,8 +147,7 @@ public class LobbyMenu_Raid : MenuBase
         select_slot = slot;
 
         PopupTeamFormation popup = (PopupTeamFormation)LobbyManager.Instance.GetPopup(LobbyManager.POPUP_LIST.Popup_TeamFormation);
-        UnitData unit = UnitCenter.GetHeroSlot(UnitCenter.TEAM_KIND.RAID, slot.slot_num);
-        popup.SetKind(PopupTeamFormation.KIND.TEAM_RAID, unit);
+        popup.SetKind(PopupTeamFormation.KIND.TEAM_RAID, UnitCenter.GetHeroSlot(UnitCenter.TEAM_KIND.RAID, slot.slot_num));
         popup.ActionSelect = EquipSlot;
 
         EventManager.Broadcast(LobbyManager.EVENT.POPUP_OPEN, LobbyManager.POPUP_LIST.Popup_TeamFormation);
@@ -273,8 +271,7 @@ public class LobbyMenu_Raid : MenuBase
             boss_stats_ui.SetUnit(boss_data);
             // Ratio is taken in float so the slider gets a 0..1 fraction, e.g. 2500 / 10000 gives
             // 0.25.
-            float hp_percent = (UserData.Instance.raid_hp / (float)boss_data.hp);
-            slider_raid_hp.value = hp_percent;
+            slider_raid_hp.value = UserData.Instance.raid_hp / (float)boss_data.hp;
             lb_raid_hp.text = string.Format("{0} / {1}", Defines.ReplacePrice(UserData.Instance.raid_hp), Defines.ReplacePrice(boss_data.hp));
         }
     }

@@ -20,7 +20,7 @@ public class LongRandom
                 break;
             }
 
-            nAdd += Random.Range(0, (int)2100000000);
+            nAdd += Random.Range(0, 2100000000);
 
             remain -= 2100000000;
         }

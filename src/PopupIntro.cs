@@ -87,8 +87,7 @@ public class PopupIntro : PopupBase
 
 		img_left.gameObject.SetActive (senario.is_left);
 		img_right.gameObject.SetActive (!senario.is_left);
-		SenarioIndex senario_index = (SenarioIndex)senario.index;
-		lb_text.text = KiwiDefines.GetLocalization (senario_index.ToString ());
+		lb_text.text = KiwiDefines.GetLocalization (((SenarioIndex)senario.index).ToString ());
 	}
 
 	void EndSenario()

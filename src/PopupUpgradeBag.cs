@@ -70,7 +70,7 @@ public class PopupUpgradeBag : PopupBase
 
 	void UpdateUI ()
 	{
-		int bag = (kind == KIND.HERO) ? (int)UserData.Instance.unit_bag : (int)UserData.Instance.equipment_bag;
+		int bag = (kind == KIND.HERO) ? UserData.Instance.unit_bag : UserData.Instance.equipment_bag;
 		// For example "30 > 35".
 		lb_count.text = string.Format ("{0} > {1}", bag, bag + add_count);
 		lb_cost.text = Defines.ReplacePrice (cost_gem);

@@ -319,8 +319,7 @@ public class RaidManager : MonoBehaviour {
             return;
         }
 
-        int last_index = OpenPopupList.Count - 1;
-        ClosePopup(OpenPopupList[last_index]);
+        ClosePopup(OpenPopupList[OpenPopupList.Count - 1]);
     }
 
     public void ClosePopup(POPUP_LIST popup) {

@@ -76,7 +76,7 @@ public class RaidMenu_Main : MenuBase {
         // the divisor side gives infinity, which the 0.1 floor clamps.
         if (hero_team.speed > monster_team.speed) {
             speed_weight = (float)hero_team.speed / (float)monster_team.speed;
-            speed_gauge_time = (float)1 / speed_weight;
+            speed_gauge_time = 1f / speed_weight;
             if (speed_gauge_time < 0.1f) {
                 speed_gauge_time = 0.1f;
             }
@@ -85,7 +85,7 @@ public class RaidMenu_Main : MenuBase {
         }
         else {
             speed_weight = (float)monster_team.speed / (float)hero_team.speed;
-            speed_gauge_time = (float)1 / speed_weight;
+            speed_gauge_time = 1f / speed_weight;
             if (speed_gauge_time < 0.1f) {
                 speed_gauge_time = 0.1f;
             }

@@ -185,9 +185,7 @@ public class RaidTeamUI : MonoBehaviour
     {
         // The roll is 90% to 110% of attack; with attack 1000 the damage falls between 900 and
         // 1100, cut to int.
-        float value = UnityEngine.Random.Range((long)attack * 0.9f, (long)attack * 1.1f);
-
-        return (int)value;
+        return (int)UnityEngine.Random.Range((long)attack * 0.9f, (long)attack * 1.1f);
     }
 
     float hp_percent
@@ -196,7 +194,7 @@ public class RaidTeamUI : MonoBehaviour
         {
             // Both sides go through long before float, so the obscured values are read once each;
             // hp_max 0 would divide by zero.
-            return (float)(long)hp / (float)(long)hp_max;                
+            return (float)(long)hp / (long)hp_max;                
         }
     }
 

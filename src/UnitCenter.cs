@@ -90,8 +90,7 @@ public class UnitCenter
 
     public static UnitData MakeUnit(int star)
     {
-        int index = HeroTable.GetHeroSummonIndex();
-        return MakeUnit(star, index);
+        return MakeUnit(star, HeroTable.GetHeroSummonIndex());
     }
 
     public static UnitData MakeUnit(int star, int index)

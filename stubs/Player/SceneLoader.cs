@@ -147,11 +147,11 @@ public static class SceneLoader
             {
                 string sizeKey = KeyOf(c.GetType(), f, sizes.ContainsKey, owner);
                 int n = sizeKey == null ? 0 : sizes[sizeKey];
-                IList list = ft.IsArray ? (IList)Array.CreateInstance(Element(ft), n) : (IList)Activator.CreateInstance(ft);
+                IList list = ft.IsArray ? Array.CreateInstance(Element(ft), n) : (IList)Activator.CreateInstance(ft);
                 for (int i = 0; i < n; i++)
                 {
                     string name = f.Name + "_" + i;
-                    object item = Element(ft) == typeof(GameObject) ? (object)Child(c.gameObject, name) : Make(c, f, Element(ft), name, depth, owner);
+                    object item = Element(ft) == typeof(GameObject) ? Child(c.gameObject, name) : Make(c, f, Element(ft), name, depth, owner);
                     if (ft.IsArray) list[i] = item; else list.Add(item);
                 }
                 f.SetValue(c, list);
