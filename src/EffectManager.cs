@@ -100,7 +100,7 @@ public class EffectManager : MonoBehaviour {
         rq.target = renderGO;
         rq.type = renderType;
     }
-    // 추가 - 이펙트 가져오기
+    // 이펙트 가져오기
     public GameObject GetEffect(NAME name,Vector3 pos, GameObject renderGO = null, RenderQueueModifier.renderType renderType = RenderQueueModifier.renderType.back, bool isPreload = false)
     {
         // 오브젝트 풀 중 사용 중이 아닌 동일한 효과의 이펙트를 찾습니다.

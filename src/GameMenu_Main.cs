@@ -51,7 +51,7 @@ public class GameMenu_Main : MenuBase
 
         // Revive is offered only while rebirth_count is under 5 and the run is not an auto-entry;
         // otherwise the run goes straight to the result and counts a challenge.
-        if (GameConfig.rebirth_count < 5 && !LobbyConfig.is_auto_enter)
+        if (GameConfig.rebirth_count < PopupDefeat.rebirth_max && !LobbyConfig.is_auto_enter)
         {
             EventManager.Broadcast(GameManager.EVENT.POPUP_OPEN, GameManager.POPUP_LIST.Popup_Defeat);
         }

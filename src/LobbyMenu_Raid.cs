@@ -139,7 +139,7 @@ public class LobbyMenu_Raid : MenuBase
         team_stats_ui.SetUnit(UnitCenter.GetHeroTeamTotal(UnitCenter.GetHeroTeamBase(UserData.Instance.team_raid)));
 
         // 편성 개수
-        lb_team_count.text = string.Format("{0} / {1}", UnitCenter.GetTeamSlotCount(UnitCenter.TEAM_KIND.RAID), 10);
+        lb_team_count.text = string.Format("{0} / {1}", UnitCenter.GetTeamSlotCount(UnitCenter.TEAM_KIND.RAID), UnitCenter.raid_max);
     }
 
     private void EquipTeam(UnitSlot slot)

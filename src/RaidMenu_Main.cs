@@ -31,7 +31,7 @@ public class RaidMenu_Main : MenuBase {
         base.Open();
 
         // Fills 10 hero slots regardless of how many heroes the team holds.
-        for (int i = 0; i < 10; ++i) {
+        for (int i = 0; i < UnitCenter.raid_max; ++i) {
             hero_team.SetUnitSlot(i, UnitCenter.GetHeroSlot(UnitCenter.TEAM_KIND.RAID, i));
         }
 
